@@ -1,0 +1,179 @@
+using System;
+using System.Text;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using Solsabex.BLL;
+using Solsabex.Model;
+using Solsabex.Common;
+
+namespace Solsabex.Web.Super
+{
+    public class ListFeedBack : System.Web.UI.Page
+    {
+        protected HtmlHead Head1;
+        protected HtmlForm form1;
+        protected TextBox Key;
+        protected Button Button_Search;
+        protected Repeater Repeater_Feed;
+        protected Button btnDel;
+
+        #region 属性定义
+        private int _pages;
+        private int _pagenum;
+        private string _currentpages;
+        private string _keywords;
+        private string _where;
+        private Solsabex.BLL.Solsabex_Feedback bll = new Solsabex.BLL.Solsabex_Feedback();
+
+
+        public int pages
+        {
+            get { return this._pages; }
+            set { this._pages = value; }
+        }
+        public int pagenum
+        {
+            get { return this._pagenum; }
+            set { this._pagenum = value; }
+        }
+        public string currentpages
+        {
+            get { return this._currentpages; }
+            set { this._currentpages = value; }
+        }
+        public string keywords
+        {
+            get { return this._keywords; }
+            set { this._keywords = value; }
+        }
+        public string where
+        {
+            get { return this._where; }
+            set { this._where = value; }
+        }
+        #endregion
+
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            ClientJs.CheckLoginRoot(this);    
+            currentpages = (Request["Page"] != null) ? Request["Page"] : "1";
+            keywords = Request["Key"];
+
+            pagenum = 8;
+            if (!IsPostBack) Repeater_Feed_Bind();    
+        }
+
+        #region Repeater_Feed_Bind
+        protected void Repeater_Feed_Bind()
+        {
+            int startRecord = 0;
+            int cupages = 0;
+            Int32.TryParse(currentpages, out cupages);
+            if (cupages != 0) startRecord = cupages - 1;
+            CountPageNum();
+            Repeater_Feed.DataSource = bll.GetList(where, pagenum, startRecord);
+            Repeater_Feed.DataBind();
+        }
+        #endregion
+
+        #region 统计总页数CountPageNum()方法
+        protected void CountPageNum()
+        {
+            string mykey = keywords;
+            where = (mykey != "" && mykey != null) ? mykey : "";
+            int tt = bll.GetCount(where);
+            int nn = tt / pagenum;
+            pages = (tt % pagenum == 0) ? nn : nn + 1;
+        }
+        #endregion
+
+        #region  查询  Search(sender As Object, e As System.EventArgs)
+        protected void Search(object sender, EventArgs e)
+        {
+            keywords = Key.Text.Trim().ToString();//获取查询字符
+            currentpages = "1";
+            ReUrl();
+        }
+        #endregion
+
+        #region 删除选中  btnDel_Click
+        protected void btnDel_Click(object sender, EventArgs e)
+        {
+            foreach (RepeaterItem LXh in Repeater_Feed.Items)
+                if (((CheckBox)LXh.FindControl("CheckBox1")).Checked)
+                    bll.Delete(int.Parse(((HiddenField)LXh.FindControl("hidFeedID")).Value.Trim()));
+            ReUrl();
+        }
+        #endregion
+
+        #region 删除委托  Repeater_Feed_ItemCommand
+        protected void Repeater_Feed_ItemCommand(object source, RepeaterCommandEventArgs e)
+        {
+            string ID = e.CommandArgument.ToString();//接收传递的参数             
+            switch (e.CommandName)
+            {
+                case "lbtDelete":
+                    bll.Delete(int.Parse(ID));
+                    ReUrl();
+                    break;
+                default:
+                    break;
+            }
+        }
+
+        #endregion
+
+        #region viewmes
+
+
+        protected string viewmes(int id)
+        {
+            Solsabex.BLL.Solsabex_Feedback bll = new Solsabex.BLL.Solsabex_Feedback();
+            Solsabex.Model.Solsabex_Feedback model = new Solsabex.Model.Solsabex_Feedback();
+            model = bll.GetModel(id);
+            StringBuilder str = new StringBuilder();
+            str.Append("申请类型：" + model.Subject.ToString() + "<br>");
+            str.Append("客户：" + FormatInput.ClearHtml(model.Customer) + "  ");
+            str.Append("公司：" + FormatInput.ClearHtml(model.Company) + "  ");
+            str.Append("地址：" + FormatInput.ClearHtml(model.Address) + "<br>");
+            str.Append("申请说明：" + FormatInput.ClearHtml(model.Content) + "<br>");
+            str.Append("传真：" + model.Fax.ToString() + "  ");
+            str.Append("手机：" + model.Mobile.ToString() + "  ");
+            str.Append("电话：" + model.Phone.ToString() + "  ");
+            str.Append("邮编：" + model.Zip.ToString() + "  ");
+
+            return str.ToString();
+        }
+        #endregion
+
+        #region 公共的方法
+
+        /// <summary>
+        /// 重定向返回地址
+        /// </summary>
+        protected void ReUrl()
+        {
+            CountPageNum();
+            int cPage = int.Parse(currentpages);
+            if (cPage > pages)
+            {
+                currentpages = (cPage - 1).ToString();
+            }
+            if (currentpages == "0")
+            {
+                currentpages = "1";
+            }
+
+            StringBuilder str = new StringBuilder();
+            str.Append("ListFeedBack.aspx?");
+            if (keywords != "" && keywords != null) str.Append("Key=" + keywords + "&");
+            str.Append("Page=" + currentpages);
+            Response.Redirect(str.ToString());
+        }
+        #endregion
+    }
+}

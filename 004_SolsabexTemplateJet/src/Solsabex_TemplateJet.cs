@@ -296,7 +296,7 @@ namespace Solsabex.TemplateJet
             template = Replace(template, @"\{classlist\}", classlist);//打包路径
             if (!string.IsNullOrEmpty(where))
             {
-                string loopwhere = where.Replace("\"", "").Replace("'", "''");
+                string loopwhere = where.Replace("\"", "");
                 template = r[1].Replace(template, lm => LoopWhere(lm, loopwhere));//循环标签属性中的条件值
                 template = Replace(template, @"\{where\}", where);//打包路径
             }

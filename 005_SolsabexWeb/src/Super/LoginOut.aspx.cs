@@ -9,7 +9,7 @@ namespace Solsabex.Web.Super
     {
         protected void Page_Load(object sender, EventArgs e)
         {
-            GetSession.Del("Id");
+            GetSession.Del("AdminId");
             GetSession.Del("AdminLoginName");
             Response.Redirect("/index.aspx");
         }

@@ -65,7 +65,7 @@ namespace Solsabex.Web.Super
                 {
                     if (path.LastIndexOf("\\") != 0)   //判断当前目录是否为最上一级目录
                     {                       
-                        string folderPath = HttpContext.Current.Server.MapPath(path);
+                        string folderPath = HttpContext.Current.Server.MapPath(path.Replace("\\", "/"));
                         if (IsInsideRoot(folderPath))
                         {
                             Fso.SetRootPath(folderPath);                      
@@ -80,7 +80,7 @@ namespace Solsabex.Web.Super
                         string lastName = path.Substring(path.LastIndexOf("."));
                         if (lastName == ".html" || lastName == ".htm" || lastName == ".css" || lastName == ".js" || lastName == ".xml" || lastName == ".txt")
                         {
-                            string mappedPath = HttpContext.Current.Server.MapPath(path);
+                            string mappedPath = HttpContext.Current.Server.MapPath(path.Replace("\\", "/"));
                             if (IsInsideRoot(mappedPath))
                             {
                                 editFilePath = mappedPath;
@@ -224,7 +224,7 @@ namespace Solsabex.Web.Super
             string fileurl = Request.QueryString["fileurl"];
             try
             {
-               string filePath = HttpContext.Current.Server.MapPath(fileurl);
+               string filePath = HttpContext.Current.Server.MapPath(fileurl.Replace("\\", "/"));
                if (!IsInsideRoot(filePath) || !IsEditableFile(filePath))
                {
                    ClientJs.Show(this, "文件路径无效");

@@ -157,9 +157,9 @@ namespace Solsabex.Tests
             }
             foreach (Match m in Regex.Matches(Page, "<select [^>]*name=\"([^\"]+)\"[^>]*>([\\s\\S]*?)</select>"))
             {
-                Match option = Regex.Match(m.Groups[2].Value, "<option selected=\"selected\" value=\"([^\"]*)\"");
-                if (!option.Success) option = Regex.Match(m.Groups[2].Value, "<option [^>]*value=\"([^\"]*)\"");
-                fields[m.Groups[1].Value] = WebUtility.HtmlDecode(option.Groups[1].Value);
+                Match option = Regex.Match(m.Groups[2].Value, "<option [^>]*selected=\"selected\"[^>]*>");
+                if (!option.Success) option = Regex.Match(m.Groups[2].Value, "<option [^>]*>");
+                fields[m.Groups[1].Value] = WebUtility.HtmlDecode(Attr(option.Value, "value") ?? "");
             }
             foreach (Match m in Regex.Matches(Page, "<textarea [^>]*name=\"([^\"]+)\"[^>]*>([\\s\\S]*?)</textarea>"))
                 fields[m.Groups[1].Value] = WebUtility.HtmlDecode(m.Groups[2].Value.TrimStart('\r', '\n'));

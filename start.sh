@@ -24,7 +24,7 @@ fastcgi-mono-server4 --applications=/:"$site" --socket=unix --filename="$run/fas
     > "$run/fastcgi.log" 2>&1 &
 echo $! > "$run/fastcgi.pid"
 sed -e "s|@PORT@|$port|g" -e "s|@SITE@|$site|g" -e "s|@RUN@|$run|g" "$here/nginx.conf.in" > "$run/nginx.conf"
-for _ in $(seq 100); do [ -S "$run/fastcgi.sock" ] && break; sleep 0.1; done
+for _ in $(seq 300); do [ -S "$run/fastcgi.sock" ] && break; sleep 0.1; done
 chmod 666 "$run/fastcgi.sock"
 nginx -c "$run/nginx.conf" -p "$run" 2>>"$run/nginx-error.log"
 echo "Solsabex is at http://127.0.0.1:$port/ (stop: bash start.sh stop $port)"

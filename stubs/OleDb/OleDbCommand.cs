@@ -17,16 +17,6 @@ namespace System.Data.OleDb
         private static readonly Regex Top = new Regex(@"^\s*select\s+top\s+(\d+)\s+", RegexOptions.IgnoreCase);
         private readonly OleDbParameterCollection _parameters = new OleDbParameterCollection();
 
-        public OleDbCommand()
-        {
-        }
-
-        public OleDbCommand(string cmdText, OleDbConnection connection)
-        {
-            CommandText = cmdText;
-            Connection = connection;
-        }
-
         public string CommandText { get; set; }
         public OleDbConnection Connection { get; set; }
         public CommandType CommandType { get; set; }

@@ -32,7 +32,6 @@ namespace System.Data.OleDb
         LongVarWChar,
         SmallInt,
         TinyInt,
-        VarChar,
-        VarWChar
+        VarChar
     }
 }

@@ -834,7 +834,7 @@ namespace Solsabex.TemplateJet
                             strwherecolumn = " where " + strwherecolumn.Substring(0, strwherecolumn.Length - 3);
                             if (!string.IsNullOrEmpty(strwhere))
                             {
-                                strwhere = strwhere.Trim().Substring(4);
+                                strwhere = strwhere.Trim().Substring(5);
                                 strwhere = " and " + strwhere;
                             }
                         }

@@ -88,6 +88,37 @@ namespace Solsabex.Tests
             Assert.Contains("可搜索的其他文章", _browser.Get("/so.aspx"));
         }
 
+        /// <summary>
+        /// An article hidden in the admin leaves home, category page and search (a where loop with isshow);
+        /// one recommended there shows in the home page's recommended list.
+        /// </summary>
+        [Fact]
+        public void PublicListsHonourTheShowAndRecommendFlags()
+        {
+            string classId = DataTests.AddClass("显示栏目");
+            int shown = DataTests.AddArticle(int.Parse(classId), "显示的文章");
+            int hidden = DataTests.AddArticle(int.Parse(classId), "隐藏的文章");
+            int found = DataTests.AddArticle(50, "显示的搜索文章");
+            int hiddenFound = DataTests.AddArticle(50, "隐藏的搜索文章");
+            Browser admin = _site.Admin();
+            admin.Get("/Super/ListContent.aspx?Act=show&Id=" + hidden + "&ReId=1");
+            admin.Get("/Super/ListContent.aspx?Act=show&Id=" + hiddenFound + "&ReId=1");
+            admin.Get("/Super/ListContent.aspx?Act=recommend&Id=" + shown + "&ReId=0");
+
+            string home = _site.FreshHome();
+            Assert.Contains("<a href=\"/show-" + found + ".aspx\">显示的搜索文章</a>", home);
+            Assert.Contains("<a href=\"/show-" + shown + ".aspx\">显示的文章</a>",
+                Regex.Match(home, "<h2>推荐文章</h2>[\\s\\S]*?</ul>").Value);
+            Assert.DoesNotContain("隐藏的", home);
+            string list = _browser.Get("/list-" + classId + ".aspx");
+            Assert.Contains("<a href=\"/show-" + shown + ".aspx\">显示的文章</a> <span>", list);
+            Assert.Contains("<a href=\"/show-" + shown + ".aspx\">显示的文章</a></li>", list);
+            Assert.DoesNotContain("隐藏的文章", list);
+            string search = _browser.Get("/so.aspx?key=" + System.Uri.EscapeDataString("搜索文章"));
+            Assert.Contains("<a href=\"/show-" + found + ".aspx\">显示的搜索文章</a>", search);
+            Assert.DoesNotContain("隐藏的搜索文章", search);
+        }
+
         [Fact]
         public void UnknownPageShowsThe404Template()
         {

@@ -85,8 +85,8 @@ namespace Solsabex.BLL
 			object objModel = Solsabex.Common.DataCache.GetCache(CacheKey);
 			if (objModel == null)
 			{
-				// Any failure in the fetch or in reading the config is swallowed, so the method
-				// then returns null instead of throwing.
+				// A failure in reading the config is swallowed (the article is returned uncached);
+				// a failed fetch is thrown, so it is not taken for a missing article.
 				try
 				{
 					objModel = dal.GetModel(ID);
@@ -103,7 +103,10 @@ namespace Solsabex.BLL
 						Solsabex.Common.DataCache.SetCache(CacheKey, objModel, DateTime.Now.AddMinutes(ModelCache), TimeSpan.Zero);
 					}
 				}
-				catch{}
+				catch
+				{
+					if (objModel == null) throw;
+				}
 			}
 			return (Solsabex.Model.Solsabex_Content)objModel;
 		}

@@ -89,7 +89,7 @@ namespace Solsabex.DAL
             strSql.Append("LoginIp=@LoginIp,LoginTime=@LoginTime");
             strSql.Append(" where AdminName=@AdminName ");
             OleDbParameter[] parameters = {
-					new OleDbParameter("@LoginIp", OleDbType.VarChar,10),
+					new OleDbParameter("@LoginIp", OleDbType.VarChar,15),
 					new OleDbParameter("@LoginTime", OleDbType.Date),
 					new OleDbParameter("@AdminName", OleDbType.VarChar,15)};
             parameters[0].Value = model.LoginIp;

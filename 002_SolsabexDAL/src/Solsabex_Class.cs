@@ -87,8 +87,8 @@ namespace Solsabex.DAL
             strSql.Append("select count(1)  from Solsabex_Class ");
             strSql.Append(" where ClassId=@ClassId");
             OleDbParameter[] parameters = {
-					new OleDbParameter("@ClassId", OleDbType.Integer,4)			};
-            parameters[0].Value = Id;
+					new OleDbParameter("@ClassId", OleDbType.VarChar,20)			};
+            parameters[0].Value = Id.ToString();
 
             return OleDbHelper.Exists(strSql.ToString(), parameters);
         }
@@ -187,7 +187,7 @@ namespace Solsabex.DAL
             OleDbParameter[] parameters = {
 					new OleDbParameter("@ClassId", OleDbType.VarChar,20)};
             parameters[0].Value = ClassId;
-            return OleDbHelper.ExecuteScalar(OleDbHelper.Conn, CommandType.Text, strSql.ToString(), parameters).ToString();
+            return Convert.ToString(OleDbHelper.ExecuteScalar(OleDbHelper.Conn, CommandType.Text, strSql.ToString(), parameters));
 
         }
         /// <summary>

@@ -160,7 +160,7 @@ namespace Solsabex.TemplateJet
         /// <returns></returns>
         public string Replace(string template, string tag, string value)
         {
-            if (!string.IsNullOrEmpty(value)) template = Regex.Replace(template, tag, value, GetRegexCompiledOptions());
+            if (!string.IsNullOrEmpty(value)) template = Regex.Replace(template, tag, value.Replace("$", "$$"), GetRegexCompiledOptions());
             else template = Regex.Replace(template, tag, "", GetRegexCompiledOptions());
             return template;
         }
@@ -563,7 +563,7 @@ namespace Solsabex.TemplateJet
                                     }
                                 }
                             }
-                            strclass = strclass.Substring(0, strclass.LastIndexOf(list));
+                            if (!string.IsNullOrEmpty(list) && strclass.EndsWith(list)) strclass = strclass.Substring(0, strclass.Length - list.Length);//去掉最后的分隔符
                             template = template.Replace(loopString, strclass);
                             if (!string.IsNullOrEmpty(cachedoamin + cachename) && !string.IsNullOrEmpty(cachetime)) DataCache.SetCache(cachedoamin + cachename, strclass, DateTime.Now.AddMinutes(Convert.ToInt32(cachetime)), TimeSpan.Zero);
                         }
@@ -732,7 +732,7 @@ namespace Solsabex.TemplateJet
                                 if (split.Length > 0)
                                 {
                                     if (split.Length == 1) stime = stime.TrimStart();
-                                    stime = Replace(stime, @"\{class.classid}", split[id]);//类型标签
+                                    stime = Replace(stime, @"\{class.classid}", Solsabex_Class.Tables[0].Rows[id]["Id"].ToString());//类型标签
                                     stime = LoopTag(stime);//数据表循环显示标签
                                 }
                             }
@@ -823,7 +823,7 @@ namespace Solsabex.TemplateJet
                     try
                     {
                         string strwherecolumn = "";//条件
-                        if (string.IsNullOrEmpty(strpagesize)) { strpagesize = strtop; }
+                        if (string.IsNullOrEmpty(strpagesize)) { strpagesize = strtop ?? int.MaxValue.ToString(); } //没有翻页条数和前置条数时显示全部
                         if (!string.IsNullOrEmpty(strtop)) strtop = " top " + strtop;
                         if (!string.IsNullOrEmpty(strclass)) strwherecolumn += "  ClassId=" + int.Parse(strclass) + " and"; //栏目编号
                         if (!string.IsNullOrEmpty(strids)) strwherecolumn += " id=" + int.Parse(strids) + " and";
@@ -850,7 +850,7 @@ namespace Solsabex.TemplateJet
                             Solsabex.BLL.Solsabex_Content mymodel = new Solsabex.BLL.Solsabex_Content(); //数据表逻辑层.
                             DataSet DSmymodel = mymodel.GetList(strsql.ToString());
                             int recordCount = DSmymodel.Tables[0].Rows.Count;//一共的条数
-                            int page = Convert.ToInt32(pagenum == null ? "1" : pagenum) - 1; //当前页
+                            int page = PageValidate.IsInteger(tagAttVal(attributes, "pagesize")) && PageValidate.IsInteger(pagenum) ? Math.Max(Convert.ToInt32(pagenum), 1) - 1 : 0; //当前页，只有翻页循环按页码取
                             int pagesize = Convert.ToInt32(strpagesize); //分页数量
                             int total = recordCount / pagesize;
                             int pagetotal = recordCount % pagesize == 0 ? total : total + 1; //总页数
@@ -886,7 +886,7 @@ namespace Solsabex.TemplateJet
                                     stime = Replace(stime, @"\<%posttime\%>", Convert.ToDateTime(DSmymodel.Tables[0].Rows[id]["posttime"]).ToString("yyyy-MM-dd"));//发布时间
                                     strloop += stime;
                                 }
-                                if (!string.IsNullOrEmpty(cachedoamin + cachename) && !string.IsNullOrEmpty(cachetime)) DataCache.SetCache(cachedoamin + cachename, strloop, DateTime.Now.AddMinutes(Convert.ToInt32(cachetime)), TimeSpan.Zero);
+                                if (!string.IsNullOrEmpty(cachedoamin + cachename) && !string.IsNullOrEmpty(cachetime) && !PageValidate.IsInteger(tagAttVal(attributes, "pagesize"))) DataCache.SetCache(cachedoamin + cachename, strloop, DateTime.Now.AddMinutes(Convert.ToInt32(cachetime)), TimeSpan.Zero);
                             }
                             else
                             {
@@ -898,7 +898,7 @@ namespace Solsabex.TemplateJet
                                 myscript.Append("\r\n<script language=JavaScript>\r\n");
                                 myscript.Append("var _$doPage = new ehepages('_$doPage');\r\n");
                                 myscript.Append("_$doPage.PageCount =" + pagetotal + ";\r\n");
-                                myscript.Append("_$doPage.page =" + pagenum + ";\r\n");
+                                myscript.Append("_$doPage.page =" + (page + 1) + ";\r\n");
                                 myscript.Append("_$doPage.ArgName = 'page';\r\n");
                                 if (string.IsNullOrEmpty(strpage)) strpage = "1";
                                 if (strpage == "2")

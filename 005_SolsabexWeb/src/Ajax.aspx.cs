@@ -88,13 +88,14 @@ namespace Solsabex.Web
 
          private void addServer()
          {
-             if (Request.Params["imgCode"].ToString().ToLower() != GetSession.Get("CheckCode").ToLower())
+             if (GetSession.Get("CheckCode") == null || Request.Params["imgCode"].ToString().ToLower() != GetSession.Get("CheckCode").ToLower())
              {
                  Response.Write("codeerr");//验证码错误
                  
              }
              else
              {
+                 GetSession.Del("CheckCode");//验证码只用一次
                  try
                  {
                      Solsabex.BLL.Solsabex_Feedback bll = new Solsabex.BLL.Solsabex_Feedback();

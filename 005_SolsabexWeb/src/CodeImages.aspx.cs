@@ -37,13 +37,15 @@ namespace Solsabex.Web
                     int x2 = random.Next(image.Width);
                     int y1 = random.Next(image.Height);
                     int y2 = random.Next(image.Height);
-                    g.DrawLine(new System.Drawing.Pen(System.Drawing.Color.Silver), x1, y1, x2, y2);
+                    using (System.Drawing.Pen pen = new System.Drawing.Pen(System.Drawing.Color.Silver)) g.DrawLine(pen, x1, y1, x2, y2);
                 }
 
                 System.Drawing.Font font = new System.Drawing.Font("Comic Sans MS", 12, System.Drawing.FontStyle.Bold); ;
                 System.Drawing.Drawing2D.LinearGradientBrush brush = new System.Drawing.Drawing2D.LinearGradientBrush(new System.Drawing.Rectangle(0, 0, image.Width, image.Height),
                 System.Drawing.Color.Blue, System.Drawing.Color.DarkRed, 1.2f, true);
-                g.DrawString(checkCode, font, new System.Drawing.SolidBrush(System.Drawing.Color.DarkSlateGray), 2, 2);
+                using (System.Drawing.SolidBrush textBrush = new System.Drawing.SolidBrush(System.Drawing.Color.DarkSlateGray)) g.DrawString(checkCode, font, textBrush, 2, 2);
+                font.Dispose();
+                brush.Dispose();
                
 
                 //画图片的前景干扰点
@@ -56,7 +58,7 @@ namespace Solsabex.Web
                 }
 
                 //画图片的边框线
-                g.DrawRectangle(new System.Drawing.Pen(System.Drawing.Color.Silver), 0, 0, image.Width - 1, image.Height - 1);
+                using (System.Drawing.Pen border = new System.Drawing.Pen(System.Drawing.Color.Silver)) g.DrawRectangle(border, 0, 0, image.Width - 1, image.Height - 1);
 
                 System.IO.MemoryStream ms = new System.IO.MemoryStream();
                 image.Save(ms, System.Drawing.Imaging.ImageFormat.Gif);

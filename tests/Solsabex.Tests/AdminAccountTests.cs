@@ -19,10 +19,13 @@ namespace Solsabex.Tests
             _site = site;
         }
 
-        private string SignIn(string name, string password, string code)
+        private string SignIn(string name, string password, string code, Browser browser = null)
         {
-            Browser browser = new Browser(_site.Url);
-            browser.Get("/SetCode.aspx");
+            if (browser == null)
+            {
+                browser = new Browser(_site.Url);
+                browser.Get("/SetCode.aspx");
+            }
             browser.Get("/Super/Login.aspx");
             return browser.Submit("ImageLogin", new Dictionary<string, string> { { "adminname", name }, { "adminpasswrod", password }, { "code", code } });
         }
@@ -38,7 +41,10 @@ namespace Solsabex.Tests
             Assert.EndsWith("/Super/index.aspx", _site.Admin().Address.AbsolutePath);
             Assert.Contains("验证码不正确！", SignIn("admin", "admin888", "zzzz"));
             Assert.Contains("用户名不正确！", SignIn("nobody", "admin888", "abcd"));
-            Assert.Contains("密码不正确！", SignIn("admin", "wrong", "abcd"));
+            Browser browser = new Browser(_site.Url);
+            browser.Get("/SetCode.aspx");
+            Assert.Contains("密码不正确！", SignIn("admin", "wrong", "abcd", browser));
+            Assert.Contains("验证码不正确！", SignIn("admin", "admin888", "abcd", browser));
         }
 
         [Fact]
@@ -121,6 +127,7 @@ namespace Solsabex.Tests
             Browser admin = _site.Admin();
             admin.Get("/Super/ListUser.aspx?Key=editme1");
             string edit = System.Net.WebUtility.HtmlDecode(Regex.Match(admin.Page, "href=\"(EditUser.aspx\\?EditId=[^\"]+)\"").Groups[1].Value);
+            Assert.Contains("value=\"editme1\"", admin.Get("/Super/ListUser.aspx" + edit.Substring(edit.IndexOf('?'))));
             Assert.Contains("value=\"editme1\"", admin.Get("/Super/" + edit));
             Assert.Contains("密码和确认码不一致！", admin.Submit("Submit", new Dictionary<string, string> { { "AdminPass", "newpass1" }, { "SureAdminPass", "newpass2" } }));
             Assert.Contains("修改成功!", admin.Submit("Submit", new Dictionary<string, string> { { "AdminPass", "newpass1" }, { "SureAdminPass", "newpass1" } }));

@@ -38,6 +38,15 @@ namespace Solsabex.Tests
             return Regex.Match(row, @"\$(ctl\d+)\$").Groups[1].Value;
         }
 
+        private static MultipartFormDataContent Upload(byte[] file, string name, string type)
+        {
+            MultipartFormDataContent upload = new MultipartFormDataContent();
+            ByteArrayContent content = new ByteArrayContent(file);
+            content.Headers.ContentType = new MediaTypeHeaderValue(type);
+            upload.Add(content, "FileUpload1", name);
+            return upload;
+        }
+
         [Fact]
         public void Categories()
         {
@@ -96,10 +105,7 @@ namespace Solsabex.Tests
             string classId = DataTests.AddClass("后台文章栏目");
             Browser admin = _site.Admin();
             admin.Get("/Super/Content.aspx");
-            MultipartFormDataContent upload = new MultipartFormDataContent();
-            ByteArrayContent gif = new ByteArrayContent(File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "site/picture.gif")));
-            gif.Headers.ContentType = new MediaTypeHeaderValue("image/gif");
-            upload.Add(gif, "FileUpload1", "picture.gif");
+            MultipartFormDataContent upload = Upload(File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "site/picture.gif")), "picture.gif", "image/gif");
             admin.Submit("AddConent", new Dictionary<string, string>
             {
                 { "MainTitle", "后台文章" }, { "DdlMenu", classId }, { "Keyword", "后台" }, { "FckContent", "<p>后台<b>正文</b></p>" }, { "Author", "编辑" }, { "PostTime", "2026-12-10" }
@@ -122,6 +128,17 @@ namespace Solsabex.Tests
             Assert.Equal("后台文章改", edited.Title);
             Assert.Equal((byte)0, edited.IsShow);
             Assert.Equal("<p>后台<b>正文</b></p>", System.Net.WebUtility.HtmlDecode(edited.Content));
+
+            admin.Get("/Super/Content.aspx?id=" + id + "&Key=&ClassId=" + classId + "&Page=1");
+            admin.Submit("EditContent", null, Upload(System.Text.Encoding.ASCII.GetBytes("notes"), "notes.txt", "image/gif"));
+            Assert.Empty(Directory.GetFiles(Path.Combine(_site.SiteRoot, "UpLoad/image"), "*.txt"));
+            MemoryStream jpeg = new MemoryStream();
+            using (System.Drawing.Bitmap photo = new System.Drawing.Bitmap(320, 236)) photo.Save(jpeg, System.Drawing.Imaging.ImageFormat.Jpeg);
+            admin.Get("/Super/Content.aspx?id=" + id + "&Key=&ClassId=" + classId + "&Page=1");
+            admin.Submit("EditContent", null, Upload(jpeg.ToArray(), "photo.jpg", "image/jpeg"));
+            string bigPic = new Solsabex_Content().GetModel(id).BigPic;
+            Assert.EndsWith(".jpg", bigPic);
+            Assert.True(File.Exists(Path.Combine(_site.SiteRoot, "UpLoad/image/_s", "s_" + bigPic)));
 
             DataTests.AddArticle(int.Parse(classId), "后台别的文章");
             string page = admin.Get("/Super/ListContent.aspx?ClassId=" + classId);
@@ -158,6 +175,7 @@ namespace Solsabex.Tests
             admin.Get("/Super/Tag.aspx");
             admin.Submit("bnadd", new Dictionary<string, string> { { "TagName", "admintag" }, { "TagAsName", "后台标签" }, { "TagContent", "<em>标签内容</em>" } });
             Assert.True(new Solsabex_Tag().Exists("admintag"));
+            admin.Get("/Super/Tag.aspx");
             Assert.Contains("该标签已经存在!", admin.Submit("bnadd", new Dictionary<string, string> { { "TagName", "admintag" }, { "TagAsName", "再来" } }));
 
             string path = Path.Combine(_site.SiteRoot, "Template/index.html");
@@ -174,6 +192,7 @@ namespace Solsabex.Tests
                 Assert.DoesNotContain("版权信息", page);
 
                 string edit = System.Net.WebUtility.HtmlDecode(Regex.Match(page, "href=\"(Tag.aspx\\?id=[^\"]+)\"").Groups[1].Value);
+                Assert.Contains("&lt;em&gt;标签内容&lt;/em&gt;</textarea>", admin.Get("/Super/ListTag.aspx" + edit.Substring(edit.IndexOf('?'))));
                 Assert.Contains("&lt;em&gt;标签内容&lt;/em&gt;</textarea>", admin.Get("/Super/" + edit));
                 admin.Submit("bnedit", new Dictionary<string, string> { { "TagContent", "新的内容" } });
                 Assert.Contains("[新的内容]", _site.FreshHome());

@@ -87,6 +87,7 @@ namespace Solsabex.Tests
             string page = admin.Get("/Super/Template.aspx");
             Assert.Contains("fileurl=\\Template\\list.html >list.html</a>", page);
             Assert.Contains("fileurl=\\css\\style.css", admin.Get("/Super/Template.aspx?Css=root"));
+            Assert.Contains("?Css=my+css&folder=False&fileurl=\\Template\\list.html", admin.Get("/Super/Template.aspx?Css=my%20css"));
             page = admin.Get("/Super/Template.aspx?Css=&folder=False&fileurl=\\Template\\list.html");
             Assert.Contains(System.Net.WebUtility.HtmlEncode("<%nav url=\"/list-\""), page);
             string edited = original.Replace("<h3>本栏最新</h3>", "<h3>编辑后的模板</h3>");

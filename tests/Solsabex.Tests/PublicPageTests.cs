@@ -38,15 +38,20 @@ namespace Solsabex.Tests
             string classId = DataTests.AddClass("分页栏目");
             int first = DataTests.AddArticle(int.Parse(classId), "最早的文章");
             for (int i = 0; i < 10; i++) DataTests.AddArticle(int.Parse(classId), "分页文章" + i);
-            string page = _browser.Get("/list-" + classId + ".aspx");
+            string page = _browser.Get("/list-" + classId + ".aspx?page=2");
+            Assert.Contains("<a href=\"/show-" + first + ".aspx\">最早的文章</a> <span>2026-12-01</span>", page);
+            Assert.Contains("_$doPage.page =2;", page);
+            Assert.Contains("分页文章9</a></li>", page);
+            page = _browser.Get("/list-" + classId + ".aspx");
             Assert.Contains("<title>分页栏目 - Solsabex</title>", page);
-            Assert.Contains("分页文章9", page);
+            Assert.Contains("分页文章9</a> <span>", page);
+            Assert.Contains("分页文章9</a></li>", page);
             Assert.DoesNotContain("最早的文章</a> <span>", page);
             Assert.Contains("_$doPage.PageCount =2;", page);
             Assert.Contains("/js/page.js", page);
-            page = _browser.Get("/list-" + classId + ".aspx?page=2");
-            Assert.Contains("<a href=\"/show-" + first + ".aspx\">最早的文章</a> <span>2026-12-01</span>", page);
-            Assert.Contains("_$doPage.page =2;", page);
+            page = _browser.Get("/list-" + classId + ".aspx?page=0");
+            Assert.Contains("分页文章9</a> <span>", page);
+            Assert.Contains("_$doPage.page =1;", page);
 
             Assert.Equal("参数不正确!", _browser.Get("/Class.aspx?ClassId=x"));
             Assert.Equal("该分类不存在!", _browser.Get("/Class.aspx?ClassId=9999"));
@@ -150,6 +155,7 @@ namespace Solsabex.Tests
             Assert.Equal(0, new Solsabex_Feedback().GetCount("公开留言"));
             form["imgCode"] = "abcd";
             Assert.Equal("ok", _browser.Post("/Ajax.aspx", new FormUrlEncodedContent(form)));
+            Assert.Equal("codeerr", _browser.Post("/Ajax.aspx", new FormUrlEncodedContent(form)));
             Model.Solsabex_Feedback stored = new Solsabex_Feedback().GetModel((int)new Solsabex_Feedback().GetList("公开留言", 8, 0).Cast<System.Data.DataRowView>().Single()["ID"]);
             Assert.Equal("张三", stored.Customer);
             Assert.Equal("留言内容", stored.Content);
@@ -164,7 +170,7 @@ namespace Solsabex.Tests
         }
 
         /// <summary>
-        /// The template tags the pages rest on, through the home page's template (restored afterwards).
+        /// The template tags the pages rest on, through the home and category page templates (restored afterwards).
         /// </summary>
         [Fact]
         public void TemplateTags()
@@ -183,7 +189,15 @@ namespace Solsabex.Tests
                 "[<%loop class=\"" + child + "\" recommend=\"1\" top=\"5\"%><%title%><%/loop%>]",
                 "[<%loop id=\"" + plain + "\" top=\"1\"%><%content nohtml=\"true\" num=\"2\"%><%/loop%>]",
                 "[<%class class=\"" + classId + "," + child + "\"%><%ClassName%>,<%/class%>]",
-                "[<%copyright%>][<%js /a/b%>][<%css /c/d%>]"), gb2312);
+                "[<%copyright%>][<%js /a/b%>][<%css /c/d%>]",
+                "[<%loop id=\"" + plain + "\"%><%title%><%/loop%>]",
+                "[<%loop class=\"" + child + "\" pagesize=\"1\"%><%title%><%/loop%>]<%page%>"), gb2312);
+            string listPath = System.IO.Path.Combine(_site.SiteRoot, "Template/list.html");
+            string listOriginal = System.IO.File.ReadAllText(listPath, gb2312);
+            System.IO.File.WriteAllText(listPath, "[<%nav url=\"/list-\"%>][<%loop class=\"{classid}\" pagesize=\"1\" cachename=\"paged_{classid}\" cachetime=\"30\"%><%title%><%/loop%>]<%page%>", gb2312);
+            Browser admin = _site.Admin();
+            admin.Get("/Super/Center.aspx");
+            admin.Submit("tempcache");
             try
             {
                 string page = _site.FreshHome();
@@ -193,10 +207,21 @@ namespace Solsabex.Tests
                 Assert.Contains("[普通]", page);
                 Assert.Contains("[标签栏目,标签子栏目,]", page);
                 Assert.Contains("[Solsabex][<script Language=\"JavaScript\" type=\"text/JavaScript\" src=\"/a/b.js\"></script>][<link href=\"/c/d.css\" rel=\"stylesheet\" type=\"text/css\" />]", page);
+                Assert.Contains("[普通文章]", page);
+                Assert.Contains("[推荐文章]\n<script language=JavaScript>", page.Replace("\r", ""));
+                Assert.Contains("_$doPage.page =1;", page);
+
+                page = _browser.Get("/list-" + child + ".aspx");
+                Assert.Contains(">标签栏目</a><a href=/list-" + child + ".aspx>标签子栏目</a>][推荐文章]", page);
+                page = _browser.Get("/list-" + child + ".aspx?page=2");
+                Assert.Contains("][普通文章]", page);
+                Assert.Contains("_$doPage.page =2;", page);
             }
             finally
             {
                 System.IO.File.WriteAllText(path, original, gb2312);
+                System.IO.File.WriteAllText(listPath, listOriginal, gb2312);
+                admin.Submit("tempcache");
                 _site.FreshHome();
             }
         }

@@ -210,7 +210,7 @@ namespace Solsabex.Web.Super
         /// </summary>
         protected void backurl()
         {
-            Response.Redirect("ListContent.Aspx?Key=" + Request["Key"] + "&ClassId=" + Request["ClassId"] + "&Page=" + Request["Page"]);
+            Response.Redirect("ListContent.Aspx?Key=" + Server.UrlEncode(Request["Key"]) + "&ClassId=" + Request["ClassId"] + "&Page=" + Request["Page"]);
         }
         /// <summary>
         /// 图片上传所用方法
@@ -220,7 +220,9 @@ namespace Solsabex.Web.Super
             if (FileUpload1.HasFile)
             {
                 string classpath = FileUpload1.PostedFile.ContentType;  //文件类型
-                if (classpath == "image/bmp" || classpath == "image/gif" || classpath == "image/pjpeg")
+                string extension = System.IO.Path.GetExtension(FileUpload1.PostedFile.FileName).ToLower();  //扩展名
+                if ((classpath == "image/bmp" || classpath == "image/gif" || classpath == "image/pjpeg" || classpath == "image/jpeg")
+                    && (extension == ".bmp" || extension == ".gif" || extension == ".jpg" || extension == ".jpeg"))
                 {
                     string path = FileUpload1.PostedFile.FileName;  //完整路径获得
                     System.IO.FileInfo file = new System.IO.FileInfo(path);

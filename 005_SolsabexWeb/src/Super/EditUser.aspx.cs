@@ -109,7 +109,7 @@ namespace Solsabex.Web.Super
             backurl.Append("ListUser.aspx?");
             if (Request["Key"] != null)
             {
-                backurl.Append("Key=" + Request["Key"] + "&");
+                backurl.Append("Key=" + Server.UrlEncode(Request["Key"]) + "&");
             }
             backurl.Append("Page=" + Request["Page"]);
             return backurl.ToString();

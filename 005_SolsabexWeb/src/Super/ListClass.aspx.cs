@@ -198,8 +198,10 @@ namespace Solsabex.Web.Super
                 }
                 try
                 {
-                    txtType.Items.FindByValue(drv["ClassTemp"].ToString()).Selected = true;
-                    contenttemp.Items.FindByValue(drv["ContentTemp"].ToString()).Selected = true;
+                    ListItem classtemp = txtType.Items.FindByValue(drv["ClassTemp"].ToString());
+                    ListItem contentitem = contenttemp.Items.FindByValue(drv["ContentTemp"].ToString());
+                    if (classtemp != null) classtemp.Selected = true;
+                    if (contentitem != null) contentitem.Selected = true;
 
                 }
                 catch
@@ -273,7 +275,7 @@ namespace Solsabex.Web.Super
         }
         protected void BtnSave_Click(object sender, EventArgs e)
         {
-            
+            bool saved = true;
             foreach (RepeaterItem ri in rptMenuList.Items)
             {
                 HiddenField txtClassId = (HiddenField)ri.FindControl("txtClassId");
@@ -292,10 +294,11 @@ namespace Solsabex.Web.Super
                 }
                 catch
                 {
+                    saved = false;
                     continue;
                 }
             }
-            ClientJs.Show(this, "所有设定的栏目顺序/自定义模板都已保存成功!");
+            ClientJs.Show(this, saved ? "所有设定的栏目顺序/自定义模板都已保存成功!" : "部分栏目顺序/自定义模板保存失败!");
             BindData();
         }
     }

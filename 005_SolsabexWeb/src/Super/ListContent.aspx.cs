@@ -270,7 +270,7 @@ namespace Solsabex.Web.Super
                     }
                 case "lbtView":
                     {
-                        Response.Redirect("Content.aspx?Id=" + Id + "&Key=" + keywords + "&ClassId=" + classid + "&Page=" + currentpages);
+                        Response.Redirect("Content.aspx?Id=" + Id + "&Key=" + Server.UrlEncode(keywords) + "&ClassId=" + classid + "&Page=" + currentpages);
                         break;
                     }
             }
@@ -287,7 +287,7 @@ namespace Solsabex.Web.Super
             if (currentpages == "0") { currentpages = "1"; }
             StringBuilder sb = new StringBuilder();
             sb.Append("ListContent.aspx?");
-            if (keywords != "" && keywords != null) sb.Append("Key=" + keywords + "&");
+            if (keywords != "" && keywords != null) sb.Append("Key=" + Server.UrlEncode(keywords) + "&");
             if (classid > 0) sb.Append("ClassId=" + classid.ToString() + "&");
             sb.Append("Page=" + currentpages);
             Response.Redirect(sb.ToString());

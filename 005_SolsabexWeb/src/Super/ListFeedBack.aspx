@@ -20,7 +20,7 @@
 </asp:Repeater>
 </table>
 <p><asp:Button ID="btnDel" runat="server" Text="删除选中" OnClick="btnDel_Click" OnClientClick="return confirm('确定删除选中的留言？')" />
-<% for (int i = 1; i <= pages; i++) { %><a href="ListFeedBack.aspx?Key=<%= keywords %>&Page=<%= i %>"><%= i == int.Parse(currentpages) ? "[" + i + "]" : i.ToString() %></a> <% } %></p>
+<% for (int i = 1; i <= pages; i++) { %><a href="ListFeedBack.aspx?Key=<%= Server.UrlEncode(keywords) %>&Page=<%= i %>"><%= i == int.Parse(currentpages) ? "[" + i + "]" : i.ToString() %></a> <% } %></p>
 </form>
 </body>
 </html>

@@ -170,7 +170,7 @@ namespace Solsabex.Web.Super
 
             StringBuilder str = new StringBuilder();
             str.Append("ListFeedBack.aspx?");
-            if (keywords != "" && keywords != null) str.Append("Key=" + keywords + "&");
+            if (keywords != "" && keywords != null) str.Append("Key=" + Server.UrlEncode(keywords) + "&");
             str.Append("Page=" + currentpages);
             Response.Redirect(str.ToString());
         }

@@ -13,14 +13,14 @@
 <td><asp:CheckBox ID="CheckBox1" runat="server" /><asp:HiddenField ID="hidTagID" runat="server" Value='<%# Eval("ID") %>' /></td>
 <td>&lt;%<%# Eval("Tag") %>%&gt;</td>
 <td><%# Eval("Title") %></td>
-<td><a href="Tag.aspx?id=<%# Eval("ID") %>&Key=<%# keywords %>&Page=<%# currentpages %>">修改</a>
+<td><a href="Tag.aspx?id=<%# Eval("ID") %>&Key=<%# Server.UrlEncode(keywords) %>&Page=<%# currentpages %>">修改</a>
 <asp:LinkButton ID="lbtDelete" runat="server" CommandName="lbtDelete" CommandArgument='<%# Eval("ID") %>' OnClientClick="return confirm('确定删除？')">删除</asp:LinkButton></td>
 </tr>
 </ItemTemplate>
 </asp:Repeater>
 </table>
 <p><asp:Button ID="btnDel" runat="server" Text="删除选中" OnClick="btnDel_Click" OnClientClick="return confirm('确定删除选中的标签？')" />
-<% for (int i = 1; i <= pages; i++) { %><a href="ListTag.aspx?Key=<%= keywords %>&Page=<%= i %>"><%= i == int.Parse(currentpages) ? "[" + i + "]" : i.ToString() %></a> <% } %></p>
+<% for (int i = 1; i <= pages; i++) { %><a href="ListTag.aspx?Key=<%= Server.UrlEncode(keywords) %>&Page=<%= i %>"><%= i == int.Parse(currentpages) ? "[" + i + "]" : i.ToString() %></a> <% } %></p>
 </form>
 </body>
 </html>

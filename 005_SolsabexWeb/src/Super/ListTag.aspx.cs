@@ -87,7 +87,7 @@ namespace Solsabex.Web.Super
                 Repeater_ListTag_Bind();
             if (Request["Id"] != null)
             {
-                ReUrl("Tag.aspx?");
+                ReUrl("Tag.aspx?id=" + Request["Id"] + "&");
             }
 
         }
@@ -158,7 +158,7 @@ namespace Solsabex.Web.Super
             if (currentpages == "0") { currentpages = "1"; }
             StringBuilder sb = new StringBuilder();
             sb.Append(mainurl);
-            if (keywords != "" && keywords != null) sb.Append("Key=" + keywords + "&");
+            if (keywords != "" && keywords != null) sb.Append("Key=" + Server.UrlEncode(keywords) + "&");
             sb.Append("Page=" + currentpages);
             Response.Redirect(sb.ToString());
         }

@@ -14,14 +14,14 @@
 <td><%# Eval("AdminName") %></td>
 <td><%# Eval("LoginIp") %></td>
 <td><%# Eval("LoginTime") %></td>
-<td><a href="EditUser.aspx?EditId=<%# Eval("ID") %>&Key=<%# keywords %>&Page=<%# currentpages %>">修改</a>
+<td><a href="EditUser.aspx?EditId=<%# Eval("ID") %>&Key=<%# Server.UrlEncode(keywords) %>&Page=<%# currentpages %>">修改</a>
 <asp:LinkButton ID="lbtDelete" runat="server" CommandName="lbtDelete" CommandArgument='<%# Eval("ID") %>' OnClientClick="return confirm('确定删除？')">删除</asp:LinkButton></td>
 </tr>
 </ItemTemplate>
 </asp:Repeater>
 </table>
 <p><asp:Button ID="btnDel" runat="server" Text="删除选中" OnClick="btnDel_Click" OnClientClick="return confirm('确定删除选中的帐号？')" />
-<% for (int i = 1; i <= pages; i++) { %><a href="ListUser.aspx?Key=<%= keywords %>&Page=<%= i %>"><%= i == int.Parse(currentpages) ? "[" + i + "]" : i.ToString() %></a> <% } %></p>
+<% for (int i = 1; i <= pages; i++) { %><a href="ListUser.aspx?Key=<%= Server.UrlEncode(keywords) %>&Page=<%= i %>"><%= i == int.Parse(currentpages) ? "[" + i + "]" : i.ToString() %></a> <% } %></p>
 </form>
 </body>
 </html>

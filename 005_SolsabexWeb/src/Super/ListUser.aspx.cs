@@ -88,7 +88,7 @@ namespace Solsabex.Web.Super
                 Repeater_ListUser_Bind();
             if (Request["EditId"] != null)
             {
-                ReUrl("EditUser.aspx?");
+                ReUrl("EditUser.aspx?EditId=" + Request["EditId"] + "&");
             }
 
         }
@@ -143,7 +143,7 @@ namespace Solsabex.Web.Super
             }
             if (LogNum > 0)
             {
-                ClientJs.ShowAndRedirect(this, "有" + LogNum + "个不能删除帐号，因为此帐号正在使用中！", "ListUser.aspx?Key=" + keywords + "&Page=" + currentpages);
+                ClientJs.ShowAndRedirect(this, "有" + LogNum + "个不能删除帐号，因为此帐号正在使用中！", "ListUser.aspx?Key=" + Server.UrlEncode(keywords) + "&Page=" + currentpages);
             }
             else
             {
@@ -176,7 +176,7 @@ namespace Solsabex.Web.Super
             if (currentpages == "0") { currentpages = "1"; }
             StringBuilder sb = new StringBuilder();
             sb.Append(mainurl);
-            if (keywords != "" && keywords != null) sb.Append("Key=" + keywords + "&");
+            if (keywords != "" && keywords != null) sb.Append("Key=" + Server.UrlEncode(keywords) + "&");
             sb.Append("Page=" + currentpages);
             Response.Redirect(sb.ToString());
         }

@@ -27,11 +27,12 @@ namespace Solsabex.Web.Super
         {
             try
             {
-                if (GetSession.Get("CheckCode").ToLower()!=code.Value.ToString().ToLower())
+                if (GetSession.Get("CheckCode") == null || GetSession.Get("CheckCode").ToLower()!=code.Value.ToString().ToLower())
                 {
                     ClientJs.Show(this, "验证码不正确！");
                     return;
                 }
+                GetSession.Del("CheckCode");//验证码只用一次
                 string loginname = FormatInput.NoSql(adminname.Value.ToString());
                 string password = FormatInput.MD5(adminpasswrod.Value.ToString(), false);
                 Solsabex.BLL.Solsabex_Admin bll = new Solsabex.BLL.Solsabex_Admin();
@@ -50,10 +51,10 @@ namespace Solsabex.Web.Super
                     try
                     {
                         bll.UpdateIp(ad);
-                        Response.Redirect("index.aspx");
+                        Response.Redirect("index.aspx", false);
                     }
-                    catch
-                    { ClientJs.Show(this, "登录失败！"); }
+                    catch (Exception ex)
+                    { GetSession.Del("AdminId"); ClientJs.Show(this, "登录失败！" + ex.Message); }
                 }
                 else
                 { ClientJs.Show(this, "用户名不正确！"); }

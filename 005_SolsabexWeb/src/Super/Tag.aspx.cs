@@ -65,7 +65,7 @@ namespace Solsabex.Web.Super
                     TagName.Text = "";
                     TagAsName.Text = "";
                     TagContent.Value = "";
-                    backurl();
+                    Response.Redirect(backurl());
 
                 }
                 else { ClientJs.Show(this,"该标签已经存在!"); }
@@ -91,7 +91,7 @@ namespace Solsabex.Web.Super
                     model.Title = TagAsName.Text.Trim();
                     model.Content = TagContent.Value.Trim();
                     bll.Update(model);
-                    backurl();
+                    Response.Redirect(backurl());
 
                 }
                 else
@@ -111,8 +111,8 @@ namespace Solsabex.Web.Super
             StringBuilder str = new StringBuilder();
             str.Append("ListTag.aspx?");
             if (Request["Key"] != null)
-            { str.Append("Key=" + Request["Key"] + "&"); }
-            str.Append("Page=" + Request["Page"]);
+            { str.Append("Key=" + Server.UrlEncode(Request["Key"]) + "&"); }
+            str.Append("Page=" + (Request["Page"] ?? "1"));
             return str.ToString();
         }
     }

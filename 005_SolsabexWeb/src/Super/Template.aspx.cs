@@ -42,7 +42,7 @@ namespace Solsabex.Web.Super
             ClientJs.CheckLoginRoot(this);    
 
             string rootPath = "";
-            css = Request.QueryString["Css"];
+            css = Server.UrlEncode(Request.QueryString["Css"]);//只用于链接地址
             if (css != "root")
             {
                 rootPath = ConfigHelper.GetConfigString("TemplatePath");
@@ -77,7 +77,7 @@ namespace Solsabex.Web.Super
                 {
                     if (path != null)
                     {
-                        string lastName = path.Substring(path.LastIndexOf("."));
+                        string lastName = System.IO.Path.GetExtension(path);
                         if (lastName == ".html" || lastName == ".htm" || lastName == ".css" || lastName == ".js" || lastName == ".xml" || lastName == ".txt")
                         {
                             string mappedPath = HttpContext.Current.Server.MapPath(path.Replace("\\", "/"));
@@ -126,7 +126,7 @@ namespace Solsabex.Web.Super
         protected string getico(string ext)
         {
             string ico = "";
-            switch (ext.ToLower().ToString().Substring(ext.LastIndexOf(".")))
+            switch (System.IO.Path.GetExtension(ext).ToLower())
             {
                 case ".jpg":
                     ico = "<img src=images/jpg.gif />";
@@ -197,7 +197,7 @@ namespace Solsabex.Web.Super
                 else
                 {
                     ico = getico(fi.Name);
-                    lastName = fi.Name.Substring(fi.Name.LastIndexOf("."));
+                    lastName = System.IO.Path.GetExtension(fi.Name);
                     if (lastName != ".html" && lastName != ".htm" && lastName != ".css" && lastName != ".js" && lastName != ".xml" &&lastName!=".txt")
                     {
                         target = "target=_blank";

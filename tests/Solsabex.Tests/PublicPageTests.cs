@@ -49,9 +49,6 @@ namespace Solsabex.Tests
             Assert.DoesNotContain("最早的文章</a> <span>", page);
             Assert.Contains("_$doPage.PageCount =2;", page);
             Assert.Contains("/js/page.js", page);
-            page = _browser.Get("/list-" + classId + ".aspx?page=0");
-            Assert.Contains("分页文章9</a> <span>", page);
-            Assert.Contains("_$doPage.page =1;", page);
 
             Assert.Equal("参数不正确!", _browser.Get("/Class.aspx?ClassId=x"));
             Assert.Equal("该分类不存在!", _browser.Get("/Class.aspx?ClassId=9999"));

@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Starts the site on this machine: fastcgi-mono-server4 for the site root behind nginx on 127.0.0.1.
-#   bash start.sh [PORT] [SITE_ROOT]   start (default 8080 and 005_SolsabexWeb/src); run the build first
+#   bash start.sh [PORT] [SITE_ROOT]   start (default 8080 and Solsabex.Web); run the build first
 #   bash start.sh stop [PORT]          stop what was started on that port, by process id
 # Process ids, the socket, logs and nginx's temporary files go to run/PORT/ in this folder.
 set -eu
@@ -14,7 +14,7 @@ if [ "${1:-}" = stop ]; then
     exit 0
 fi
 port=${1:-8080}
-site=$(cd "${2:-$here/005_SolsabexWeb/src}" && pwd)
+site=$(cd "${2:-$here/Solsabex.Web}" && pwd)
 run="$here/run/$port"
 mkdir -p "$run/tmp"
 rm -f "$run/fastcgi.sock"

@@ -35,7 +35,7 @@ namespace Solsabex.Tests
             Root = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(Root, "Solsabex.sln"))) Root = Path.GetDirectoryName(Root.TrimEnd('/'));
             SiteRoot = Path.Combine(Path.GetTempPath(), "solsabex-" + Guid.NewGuid().ToString("N"));
-            Copy(Path.Combine(Root, "005_SolsabexWeb/src"), SiteRoot);
+            Copy(Path.Combine(Root, "Solsabex.Web"), SiteRoot);
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "site/SetCode.aspx"), Path.Combine(SiteRoot, "SetCode.aspx"));
             AppDomain.CurrentDomain.SetData("DataDirectory", Path.Combine(SiteRoot, "App_Data"));
             // Mono's HttpRuntime, once started in this process, hides App.config's appSettings: read the

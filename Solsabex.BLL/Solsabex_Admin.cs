@@ -17,16 +17,16 @@ namespace Solsabex.BLL
         /// <summary>
         /// 是否存在该记录
         /// </summary>
-        public bool Exists(string isAdminName)
+        public bool Exists(string AdminName)
         {
-            return dal.Exists(isAdminName);
+            return dal.Exists(AdminName);
         }
         /// <summary>
         /// 是否存在该记录
         /// </summary>
-        public DataSet Exists(string isAdminName, string isPassWord)
+        public DataSet Exists(string AdminName, string PassWord)
         {
-            return dal.Exists(isAdminName, isPassWord);
+            return dal.Exists(AdminName, PassWord);
         }
 		/// <summary>
 		/// 增加一条数据

@@ -18,14 +18,14 @@ namespace Solsabex.DAL
 		/// <summary>
 		/// 是否存在该记录
 		/// </summary>
-        public bool Exists(string isAdminName)
+        public bool Exists(string AdminName)
         {
             StringBuilder strSql = new StringBuilder();
             strSql.Append("select count(1)  from Solsabex_Admin ");
             strSql.Append(" where AdminName=@AdminName");
             OleDbParameter[] parameters = {
 					new OleDbParameter("@AdminName", OleDbType.VarChar,10)			};
-            parameters[0].Value = isAdminName;
+            parameters[0].Value = AdminName;
 
             return OleDbHelper.Exists(strSql.ToString(), parameters);
         }
@@ -33,14 +33,14 @@ namespace Solsabex.DAL
         /// <summary>
         /// 是否存在该记录
         /// </summary>
-        public DataSet Exists(string isAdminName, string isPassWord)
+        public DataSet Exists(string AdminName, string PassWord)
         {
             StringBuilder strSql = new StringBuilder();
             strSql.Append("select ID,AdminName,AdminPass from Solsabex_Admin ");
             strSql.Append(" where AdminName=@AdminName");
             OleDbParameter[] parameters = {
 					new OleDbParameter("@AdminName", OleDbType.VarChar,10)			};
-            parameters[0].Value = isAdminName;
+            parameters[0].Value = AdminName;
 
             return OleDbHelper.Query(strSql.ToString(), parameters);
 

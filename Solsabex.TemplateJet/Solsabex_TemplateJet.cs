@@ -54,7 +54,7 @@ namespace Solsabex.TemplateJet
         private string _keyword;//内容关键字
         private string _description;//内容描述
         private string _classpre;//只要是关于同级标签时候上级类型
-        private string _cachedoamin;//缓存区分的站点域名
+        private string _cachedomain;//缓存区分的站点域名
         #endregion
 
 
@@ -133,10 +133,10 @@ namespace Solsabex.TemplateJet
         }
 
 
-        public string cachedoamin
+        public string cachedomain
         {
-            set { _cachedoamin = value; }
-            get { return _cachedoamin; }
+            set { _cachedomain = value; }
+            get { return _cachedomain; }
         }
 
         #endregion
@@ -191,18 +191,18 @@ namespace Solsabex.TemplateJet
         /// <param name="strpagenum">页码参数</param>
         /// <param name="strclassid">类型参数</param>
         /// <param name="strid">具体内容编号参数</param>
-        /// <param name="pageindex">页面类型参数：index（首页），</param>
+        /// <param name="pagetype">页面类型参数：index（首页），</param>
         /// <param name="strwhere">字符处理</param>
         /// <returns></returns>
-        public object doTemplate(string template, string temppath, string tempext, string strpagenum, string strclassid, string strid,string pageindex, string strwhere)
+        public object doTemplate(string template, string temppath, string tempext, string strpagenum, string strclassid, string strid,string pagetype, string strwhere)
         {
             #region  初始化变量
             pagenum = strpagenum;
             classid = strclassid;
             viewid = strid;
-            pagetitle = pageindex;
+            pagetitle = pagetype;
             where = strwhere;
-            cachedoamin = ConfigHelper.GetConfigString("CacheDomain");
+            cachedomain = ConfigHelper.GetConfigString("CacheDomain");
             #endregion
 
             if (string.IsNullOrEmpty(template))
@@ -234,11 +234,11 @@ namespace Solsabex.TemplateJet
                         if (!string.IsNullOrEmpty(viewid))//是否为内容模板
                         {
                             string tempname = ClassRow["ContentTemp"].ToString().Trim();
-                            object TemplateCache = DataCache.GetCache(cachedoamin + tempname + "_tempcache");
+                            object TemplateCache = DataCache.GetCache(cachedomain + tempname + "_tempcache");
                             if (TemplateCache == null)//如果模板缓存为空载入模板文件缓存
                             {
                                 template = Fso.ReadFile(HttpContext.Current.Server.MapPath(temppath + tempname + tempext));
-                                DataCache.SetCache(cachedoamin + tempname + "_tempcache", template, DateTime.Now.AddMinutes(temp_cache), TimeSpan.Zero);//添加缓存，缓存为temp_cache分钟
+                                DataCache.SetCache(cachedomain + tempname + "_tempcache", template, DateTime.Now.AddMinutes(temp_cache), TimeSpan.Zero);//添加缓存，缓存为temp_cache分钟
                             }
                             else
                             {
@@ -250,11 +250,11 @@ namespace Solsabex.TemplateJet
                             if (!string.IsNullOrEmpty(classid))
                             {
                                 string tempname = ClassRow["ClassTemp"].ToString().Trim();
-                                object TemplateCache = DataCache.GetCache(cachedoamin + tempname + "_tempcache");
+                                object TemplateCache = DataCache.GetCache(cachedomain + tempname + "_tempcache");
                                 if (TemplateCache == null)//如果模板缓存为空载入模板文件缓存
                                 {
                                     template = Fso.ReadFile(HttpContext.Current.Server.MapPath(temppath + tempname + tempext));
-                                    DataCache.SetCache(cachedoamin + tempname + "_tempcache", template, DateTime.Now.AddMinutes(temp_cache), TimeSpan.Zero);//添加缓存，缓存为temp_cache分钟
+                                    DataCache.SetCache(cachedomain + tempname + "_tempcache", template, DateTime.Now.AddMinutes(temp_cache), TimeSpan.Zero);//添加缓存，缓存为temp_cache分钟
                                 }
                                 else
                                 {
@@ -338,11 +338,11 @@ namespace Solsabex.TemplateJet
             {
                 string path = m.Groups[1].ToString();
                 string mappath = HttpContext.Current.Server.MapPath(temppath + path + tempext);
-                object TemplateCache = DataCache.GetCache(cachedoamin + path + "_tempcache");
+                object TemplateCache = DataCache.GetCache(cachedomain + path + "_tempcache");
                 if (TemplateCache == null)//如果模板缓存为空载入模板文件缓存
                 {
                     string temp = Fso.ReadFile(mappath);
-                    DataCache.SetCache(cachedoamin + path + "_tempcache", temp, DateTime.Now.AddMinutes(temp_cache), TimeSpan.Zero);//添加缓存，缓存为temp_cache分钟
+                    DataCache.SetCache(cachedomain + path + "_tempcache", temp, DateTime.Now.AddMinutes(temp_cache), TimeSpan.Zero);//添加缓存，缓存为temp_cache分钟
                     template = template.Replace(m.Groups[0].Value.ToString().Trim(), temp);
                 }
                 else
@@ -418,12 +418,12 @@ namespace Solsabex.TemplateJet
                 loopString = m.Groups[0].Value.ToString();//取得属性标签的正则匹配项
 
                 string showid = tagAttVal(attributes, "id"); //状态显示编号
-                string showfunction = tagAttVal(attributes, "css");
+                string cssname = tagAttVal(attributes, "css");
 
                 #region 栏目顶级判断
                 if (showid == classid || showid == classpre || showid == classlist)
                 {
-                    template = template.Replace(loopString.Trim(), " class=\"" + showfunction + "\"");
+                    template = template.Replace(loopString.Trim(), " class=\"" + cssname + "\"");
                 }
                 #endregion
 
@@ -432,7 +432,7 @@ namespace Solsabex.TemplateJet
                 if (rawurl.IndexOf('?') > 0) rawurl = rawurl.Substring(0, rawurl.IndexOf('?'));
                 if (showid == rawurl.Substring(0, rawurl.Length))
                 {
-                    template = template.Replace(loopString.Trim(), " class=\"" + showfunction + "\"");
+                    template = template.Replace(loopString.Trim(), " class=\"" + cssname + "\"");
                 }
                 else
                 {
@@ -457,9 +457,9 @@ namespace Solsabex.TemplateJet
                 int j = DSmymodel.Tables[0].Rows.Count;
                 for (int id = 0; id < j; id++)
                 {
-                    string stime = template;
-                    stime = Replace(stime, @"\<%" + DSmymodel.Tables[0].Rows[id]["Tag"].ToString().Trim() + @"\%>", DSmymodel.Tables[0].Rows[id]["Content"].ToString());
-                    template = stime;
+                    string itemtext = template;
+                    itemtext = Replace(itemtext, @"\<%" + DSmymodel.Tables[0].Rows[id]["Tag"].ToString().Trim() + @"\%>", DSmymodel.Tables[0].Rows[id]["Content"].ToString());
+                    template = itemtext;
                 }
             }
             return template;
@@ -518,29 +518,29 @@ namespace Solsabex.TemplateJet
                 loopString = m.Groups[0].Value.ToString();  //整个标签
             }
             #region 取出缓存数据
-            object TemplateCache = DataCache.GetCache(cachedoamin + cachename);  //定义一个object类型的对象，将模板加缓存，循环时候直接读取缓存后面代码就不会执行一次循环的时候查询一次数据了。
+            object TemplateCache = DataCache.GetCache(cachedomain + cachename);  //定义一个object类型的对象，将模板加缓存，循环时候直接读取缓存后面代码就不会执行一次循环的时候查询一次数据了。
             if (TemplateCache == null)  //判断缓存
             {
                 string strclass = "";
-                Solsabex.BLL.Solsabex_Class dsclass = new Solsabex.BLL.Solsabex_Class();
+                Solsabex.BLL.Solsabex_Class classbll = new Solsabex.BLL.Solsabex_Class();
                 if (PageValidate.IsInteger(classid))
                 {
                     try
                     {
-                        DataSet Solsabex_Class = dsclass.GetClassListById(int.Parse(classid));
-                        if (Solsabex_Class.Tables[0].Rows.Count > 0)
+                        DataSet dsclass = classbll.GetClassListById(int.Parse(classid));
+                        if (dsclass.Tables[0].Rows.Count > 0)
                         {
-                            DataRow classRow = Solsabex_Class.Tables[0].Rows[0];
+                            DataRow classRow = dsclass.Tables[0].Rows[0];
                             strclass = classRow["ClassList"].ToString().Trim();
 
                             string[] splittls = strclass.Split(',');
                             strclass = "";
                             foreach (string tlsname in splittls)
                             {
-                                DataSet Solsabex_Class_child = dsclass.GetClassListByClassId(tlsname);
-                                if (Solsabex_Class_child.Tables[0].Rows.Count > 0)
+                                DataSet dschild = classbll.GetClassListByClassId(tlsname);
+                                if (dschild.Tables[0].Rows.Count > 0)
                                 {
-                                    DataRow classRow_child = Solsabex_Class_child.Tables[0].Rows[0];
+                                    DataRow classRow_child = dschild.Tables[0].Rows[0];
 
                                     string classname_child = classRow_child["ClassName"].ToString().Trim();
                                     DataSet DS_Content_child = new Solsabex.BLL.Solsabex_Content().QueryClassId((int)classRow_child["id"]);
@@ -565,7 +565,7 @@ namespace Solsabex.TemplateJet
                             }
                             if (!string.IsNullOrEmpty(list) && strclass.EndsWith(list)) strclass = strclass.Substring(0, strclass.Length - list.Length);//去掉最后的分隔符
                             template = template.Replace(loopString, strclass);
-                            if (!string.IsNullOrEmpty(cachedoamin + cachename) && !string.IsNullOrEmpty(cachetime)) DataCache.SetCache(cachedoamin + cachename, strclass, DateTime.Now.AddMinutes(Convert.ToInt32(cachetime)), TimeSpan.Zero);
+                            if (!string.IsNullOrEmpty(cachedomain + cachename) && !string.IsNullOrEmpty(cachetime)) DataCache.SetCache(cachedomain + cachename, strclass, DateTime.Now.AddMinutes(Convert.ToInt32(cachetime)), TimeSpan.Zero);
                         }
                         else
                         {
@@ -622,7 +622,7 @@ namespace Solsabex.TemplateJet
                 }
                 #region 取出缓存数据
 
-                object TemplateCache = DataCache.GetCache(cachedoamin + cachename);  //定义一个object类型的对象，将模板加缓存，循环时候直接读取缓存后面代码就不会执行一次循环的时候查询一次数据了。
+                object TemplateCache = DataCache.GetCache(cachedomain + cachename);  //定义一个object类型的对象，将模板加缓存，循环时候直接读取缓存后面代码就不会执行一次循环的时候查询一次数据了。
 
                 if (TemplateCache == null)  //判断缓存
                 {
@@ -631,33 +631,33 @@ namespace Solsabex.TemplateJet
                     try
                     {
                         Solsabex.BLL.Solsabex_Class mymodel = new Solsabex.BLL.Solsabex_Class(); //类型数据逻辑层.
-                        string[] sarrry = tlsid.Split(',');
-                        DataSet DSmymodel = mymodel.GetList(" classshow=0 and ClassSd>1 and instr(classlist," + sarrry[0].ToString() + ")> 0 ");
+                        string[] classids = tlsid.Split(',');
+                        DataSet DSmymodel = mymodel.GetList(" classshow=0 and ClassSd>1 and instr(classlist," + classids[0] + ")> 0 ");
                         int j = DSmymodel.Tables[0].Rows.Count;
                         if (j > 0)
                         {
                             for (int id = 0; id < j; id++)
                             {
-                                string stime = text.TrimEnd();
-                                if (id == 0) stime = stime.TrimStart();
+                                string itemtext = text.TrimEnd();
+                                if (id == 0) itemtext = itemtext.TrimStart();
 
                                 string ClassID = DSmymodel.Tables[0].Rows[id]["ClassID"].ToString();
-                                stime = Replace(stime, @"\<%ClassID\%>", ClassID);//编号替换
-                                stime = Replace(stime, @"\<%ClassName\%>", DSmymodel.Tables[0].Rows[id]["ClassName"].ToString());//将ClassName替换成变量的数据内容
+                                itemtext = Replace(itemtext, @"\<%ClassID\%>", ClassID);//编号替换
+                                itemtext = Replace(itemtext, @"\<%ClassName\%>", DSmymodel.Tables[0].Rows[id]["ClassName"].ToString());//将ClassName替换成变量的数据内容
 
                                 if (classid == ClassID)
                                 {
-                                    stime = Css(stime, "1");
+                                    itemtext = Css(itemtext, "1");
                                 }
                                 else
                                 {
-                                    stime = Css(stime, "");
+                                    itemtext = Css(itemtext, "");
                                 }
 
-                                strclass += stime;
+                                strclass += itemtext;
                             }
                             template = template.Replace(loopString, strclass);
-                            if (!string.IsNullOrEmpty(cachedoamin + cachename) && !string.IsNullOrEmpty(cachetime)) DataCache.SetCache(cachedoamin + cachename, strclass, DateTime.Now.AddMinutes(Convert.ToInt32(cachetime)), TimeSpan.Zero);
+                            if (!string.IsNullOrEmpty(cachedomain + cachename) && !string.IsNullOrEmpty(cachetime)) DataCache.SetCache(cachedomain + cachename, strclass, DateTime.Now.AddMinutes(Convert.ToInt32(cachetime)), TimeSpan.Zero);
                         }
                     }
                     catch { }
@@ -717,30 +717,30 @@ namespace Solsabex.TemplateJet
                 try
                 {
                     Solsabex.BLL.Solsabex_Class mymodel = new Solsabex.BLL.Solsabex_Class(); //类型数据逻辑层.
-                    DataSet Solsabex_Class = mymodel.GetList(strclasslist);
-                    if (Solsabex_Class.Tables[0].Rows.Count > 0)
+                    DataSet dsclass = mymodel.GetList(strclasslist);
+                    if (dsclass.Tables[0].Rows.Count > 0)
                     {
-                        int j = Solsabex_Class.Tables[0].Rows.Count;
+                        int j = dsclass.Tables[0].Rows.Count;
                         for (int id = 0; id < j; id++)
                         {
-                            string stime = text.TrimEnd();//去除末行空白
-                            if (id == 0) stime = stime.TrimStart();//去除首行空白
+                            string itemtext = text.TrimEnd();//去除末行空白
+                            if (id == 0) itemtext = itemtext.TrimStart();//去除首行空白
                             #region 标签属性
                             if (strclasslist != null)
                             {
                                 string[] split = strclass.Split(',');
                                 if (split.Length > 0)
                                 {
-                                    if (split.Length == 1) stime = stime.TrimStart();
-                                    stime = Replace(stime, @"\{class.classid}", Solsabex_Class.Tables[0].Rows[id]["Id"].ToString());//类型标签
-                                    stime = LoopTag(stime);//数据表循环显示标签
+                                    if (split.Length == 1) itemtext = itemtext.TrimStart();
+                                    itemtext = Replace(itemtext, @"\{class.classid}", dsclass.Tables[0].Rows[id]["Id"].ToString());//类型标签
+                                    itemtext = LoopTag(itemtext);//数据表循环显示标签
                                 }
                             }
-                            string ID = Solsabex_Class.Tables[0].Rows[id]["Id"].ToString();
-                            stime = Replace(stime, @"\<%ID\%>", ID);//编号替换
-                            stime = Replace(stime, @"\<%ClassName\%>", Solsabex_Class.Tables[0].Rows[id]["ClassName"].ToString());//将ClassName替换成变量的数据内容
+                            string ID = dsclass.Tables[0].Rows[id]["Id"].ToString();
+                            itemtext = Replace(itemtext, @"\<%ID\%>", ID);//编号替换
+                            itemtext = Replace(itemtext, @"\<%ClassName\%>", dsclass.Tables[0].Rows[id]["ClassName"].ToString());//将ClassName替换成变量的数据内容
                             #endregion
-                            strlistframclass += stime; //循环生成模版显示类型列表
+                            strlistframclass += itemtext; //循环生成模版显示类型列表
                         }
                     }
                     else
@@ -771,12 +771,12 @@ namespace Solsabex.TemplateJet
             string cachename = ""; //缓存名称
             string cachetime = "";  //缓存时间
             string strclass = "";  //类型
-            string strpage = null;
+            string strjspage = null;
             string strids = null;
             string strtop = null;
             string strrecommend = null;
             string strorder = null;
-            string strisehe = null;
+            string strisshow = null;
             string strpagesize = null;
             string strwhere = null;
             string strpagenav = null;
@@ -787,11 +787,11 @@ namespace Solsabex.TemplateJet
                 strtop = null;
                 strrecommend = null;
                 strorder = null;
-                strisehe = null;
+                strisshow = null;
                 strpagesize = null;
                 strwhere = null;
                 strpagenav = null;
-                strpage = null;
+                strjspage = null;
                 strids = null;
 
                 attributes = m.Groups["attributes"].ToString(); //取得属标签里面的某一个属性值所保存的变量
@@ -803,11 +803,11 @@ namespace Solsabex.TemplateJet
                 strtop = tagAttVal(attributes, "top"); //前置条数
                 strrecommend = tagAttVal(attributes, "recommend"); //推荐属性
                 strorder = tagAttVal(attributes, "order"); //排序
-                strisehe = tagAttVal(attributes, "isshow"); //转向属性
+                strisshow = tagAttVal(attributes, "isshow"); //显示属性
                 strpagesize = tagAttVal(attributes, "pagesize"); //翻页条数
                 strids = tagAttVal(attributes, "id"); //指定的ID
                 strwhere = tagAttVal(attributes, "where"); //自定义字符串
-                strpage = tagAttVal(attributes, "jspage"); //进度条类型
+                strjspage = tagAttVal(attributes, "jspage"); //翻页样式
                 strpagenav = tagAttVal(attributes, "pagenav"); //翻页按钮
                 #region 缺省参数(ID排序)
                 if (string.IsNullOrEmpty(strorder) && string.IsNullOrEmpty(strids))
@@ -815,7 +815,7 @@ namespace Solsabex.TemplateJet
                     strorder = "  order by id desc ";
                 }
                 #endregion
-                object TemplateCache = DataCache.GetCache(cachedoamin + cachename);  //定义一个object类型的对象，将模板加缓存，循环时候直接读取缓存后面代码就不会执行一次循环的时候查询一次数据了。
+                object TemplateCache = DataCache.GetCache(cachedomain + cachename);  //定义一个object类型的对象，将模板加缓存，循环时候直接读取缓存后面代码就不会执行一次循环的时候查询一次数据了。
                 if (TemplateCache == null)  //判断缓存
                 {
 
@@ -828,7 +828,7 @@ namespace Solsabex.TemplateJet
                         if (!string.IsNullOrEmpty(strclass)) strwherecolumn += "  ClassId=" + int.Parse(strclass) + " and"; //栏目编号
                         if (!string.IsNullOrEmpty(strids)) strwherecolumn += " id=" + int.Parse(strids) + " and";
                         if (!string.IsNullOrEmpty(strrecommend)) strwherecolumn += " IsRecommend=" + int.Parse(strrecommend) + " and";
-                        if (!string.IsNullOrEmpty(strisehe)) strwherecolumn += " isshow=" + Convert.ToByte("1") + " and";
+                        if (!string.IsNullOrEmpty(strisshow)) strwherecolumn += " isshow=" + Convert.ToByte("1") + " and";
                         if (strwherecolumn != "")
                         {
                             strwherecolumn = " where " + strwherecolumn.Substring(0, strwherecolumn.Length - 3);
@@ -868,25 +868,25 @@ namespace Solsabex.TemplateJet
                                 string sttemp = "";//显示循环字符
                                 for (int id = page * pagesize; id < pagemax; id++)
                                 {
-                                    string stime = text.TrimEnd();
-                                    if (id == 0) stime = stime.TrimStart();
+                                    string itemtext = text.TrimEnd();
+                                    if (id == 0) itemtext = itemtext.TrimStart();
 
-                                    stime = Replace(stime, @"\<%N\%>", Convert.ToString(id + 1));//计数器
-                                    stime = Replace(stime, @"\<%ID\%>", DSmymodel.Tables[0].Rows[id]["Id"].ToString());//编号常量
+                                    itemtext = Replace(itemtext, @"\<%N\%>", Convert.ToString(id + 1));//计数器
+                                    itemtext = Replace(itemtext, @"\<%ID\%>", DSmymodel.Tables[0].Rows[id]["Id"].ToString());//编号常量
                                     sttemp = DSmymodel.Tables[0].Rows[id]["Title"].ToString();
-                                    stime = contentfun(stime, sttemp, @"\<%title\%>", 10);//文章标题
-                                    stime = Replace(stime, @"\<%ClassId\%>", DSmymodel.Tables[0].Rows[id]["ClassId"].ToString());//栏目编号
-                                    stime = contentfun(stime, DSmymodel.Tables[0].Rows[id]["introduction"].ToString(), @"\<%introduction\%>", 12);//文章简介
-                                    stime = contentfun(stime, DSmymodel.Tables[0].Rows[id]["subtitle"].ToString(), @"\<%subtitle\%>", 13);//文章副题
-                                    stime = Replace(stime, @"\<%author\%>", DSmymodel.Tables[0].Rows[id]["author"].ToString());//作者
-                                    stime = contentfun(stime, DSmymodel.Tables[0].Rows[id]["content"].ToString(), @"\<%content\%>", 11);//文章内容
-                                    stime = Replace(stime, @"\<%bigpic\%>", DSmymodel.Tables[0].Rows[id]["bigpic"].ToString());//图片
-                                    stime = Replace(stime, @"\<%redirecturl\%>", DSmymodel.Tables[0].Rows[id]["redirecturl"].ToString());//重定向的URL
-                                    stime = Replace(stime, @"\<%hits\%>", DSmymodel.Tables[0].Rows[id]["hits"].ToString());//阅读次数
-                                    stime = Replace(stime, @"\<%posttime\%>", Convert.ToDateTime(DSmymodel.Tables[0].Rows[id]["posttime"]).ToString("yyyy-MM-dd"));//发布时间
-                                    strloop += stime;
+                                    itemtext = contentfun(itemtext, sttemp, @"\<%title\%>", 10);//文章标题
+                                    itemtext = Replace(itemtext, @"\<%ClassId\%>", DSmymodel.Tables[0].Rows[id]["ClassId"].ToString());//栏目编号
+                                    itemtext = contentfun(itemtext, DSmymodel.Tables[0].Rows[id]["introduction"].ToString(), @"\<%introduction\%>", 12);//文章简介
+                                    itemtext = contentfun(itemtext, DSmymodel.Tables[0].Rows[id]["subtitle"].ToString(), @"\<%subtitle\%>", 13);//文章副题
+                                    itemtext = Replace(itemtext, @"\<%author\%>", DSmymodel.Tables[0].Rows[id]["author"].ToString());//作者
+                                    itemtext = contentfun(itemtext, DSmymodel.Tables[0].Rows[id]["content"].ToString(), @"\<%content\%>", 11);//文章内容
+                                    itemtext = Replace(itemtext, @"\<%bigpic\%>", DSmymodel.Tables[0].Rows[id]["bigpic"].ToString());//图片
+                                    itemtext = Replace(itemtext, @"\<%redirecturl\%>", DSmymodel.Tables[0].Rows[id]["redirecturl"].ToString());//重定向的URL
+                                    itemtext = Replace(itemtext, @"\<%hits\%>", DSmymodel.Tables[0].Rows[id]["hits"].ToString());//阅读次数
+                                    itemtext = Replace(itemtext, @"\<%posttime\%>", Convert.ToDateTime(DSmymodel.Tables[0].Rows[id]["posttime"]).ToString("yyyy-MM-dd"));//发布时间
+                                    strloop += itemtext;
                                 }
-                                if (!string.IsNullOrEmpty(cachedoamin + cachename) && !string.IsNullOrEmpty(cachetime) && !PageValidate.IsInteger(tagAttVal(attributes, "pagesize"))) DataCache.SetCache(cachedoamin + cachename, strloop, DateTime.Now.AddMinutes(Convert.ToInt32(cachetime)), TimeSpan.Zero);
+                                if (!string.IsNullOrEmpty(cachedomain + cachename) && !string.IsNullOrEmpty(cachetime) && !PageValidate.IsInteger(tagAttVal(attributes, "pagesize"))) DataCache.SetCache(cachedomain + cachename, strloop, DateTime.Now.AddMinutes(Convert.ToInt32(cachetime)), TimeSpan.Zero);
                             }
                             else
                             {
@@ -900,14 +900,14 @@ namespace Solsabex.TemplateJet
                                 myscript.Append("_$doPage.PageCount =" + pagetotal + ";\r\n");
                                 myscript.Append("_$doPage.page =" + (page + 1) + ";\r\n");
                                 myscript.Append("_$doPage.ArgName = 'page';\r\n");
-                                if (string.IsNullOrEmpty(strpage)) strpage = "1";
-                                if (strpage == "2")
+                                if (string.IsNullOrEmpty(strjspage)) strjspage = "1";
+                                if (strjspage == "2")
                                 {
-                                    myscript.Append("_$doPage.PageNavs(" + strpage + ");\r\n");
+                                    myscript.Append("_$doPage.PageNavs(" + strjspage + ");\r\n");
                                 }
                                 else
                                 {
-                                    myscript.Append("_$doPage.PageNav(" + strpage + ");\r\n");
+                                    myscript.Append("_$doPage.PageNav(" + strjspage + ");\r\n");
                                 }
 
                                 myscript.Append("</script>\r\n");
@@ -944,10 +944,10 @@ namespace Solsabex.TemplateJet
         /// <returns></returns>
         private string contentfun(string temp, string content, string reg, int n)
         {
-            string contnet = FormatInput.HtmlDecode(content);
+            string decoded = FormatInput.HtmlDecode(content);
             string attributes = "";  //定义标签里面的所包含的属性所保存的变量
             string loopString = ""; //整个标签
-            temp = Replace(temp, reg, contnet);
+            temp = Replace(temp, reg, decoded);
             foreach (Match m in r[n].Matches(temp))
             {
                 bool nohtml = false;
@@ -958,13 +958,13 @@ namespace Solsabex.TemplateJet
                 strnum = tagAttVal(attributes, "num"); //截取字符数
                 if (nohtml)
                 {
-                    contnet = FormatInput.ClearHtml(contnet);
+                    decoded = FormatInput.ClearHtml(decoded);
                 }
                 if (strnum != null)
                 {
-                    contnet = FormatInput.GetSubString(contnet, int.Parse(strnum));
+                    decoded = FormatInput.GetSubString(decoded, int.Parse(strnum));
                 }
-                temp = Replace(temp, loopString, contnet);
+                temp = Replace(temp, loopString, decoded);
             }
             return temp;
         }
@@ -980,41 +980,41 @@ namespace Solsabex.TemplateJet
         /// <returns></returns>
         private string showpage(string template, string id, string order)
         {
-            string strclass = "select Id ,Title from Solsabex_Content where classid=" + int.Parse(classid) + order;
-            DataSet DSmymodel = new Solsabex.BLL.Solsabex_Content().GetList(strclass.ToString());
+            string strsql = "select Id ,Title from Solsabex_Content where classid=" + int.Parse(classid) + order;
+            DataSet DSmymodel = new Solsabex.BLL.Solsabex_Content().GetList(strsql);
             int j = DSmymodel.Tables[0].Rows.Count;
-            string next = "", previoustitle = "", nexturl = "", nexttitle = "";
-            for (int idex = 0; idex < j; idex++)
+            string previousurl = "", previoustitle = "", nexturl = "", nexttitle = "";
+            for (int index = 0; index < j; index++)
             {
-                int iprevious = (int)DSmymodel.Tables[0].Rows[idex]["Id"];
-                if (iprevious == int.Parse(id))
+                int rowid = (int)DSmymodel.Tables[0].Rows[index]["Id"];
+                if (rowid == int.Parse(id))
                 {
-                    if (idex == 0)
+                    if (index == 0)
                     {
                         nexturl = navurl + classid + ".aspx";
                         nexttitle = classname;
                     }
                     else
                     {
-                        int itop = (int)DSmymodel.Tables[0].Rows[idex - 1]["Id"];
-                        nexturl = "/show-" + itop.ToString() + ".aspx";
-                        nexttitle = DSmymodel.Tables[0].Rows[idex - 1]["title"].ToString();
+                        int nextid = (int)DSmymodel.Tables[0].Rows[index - 1]["Id"];
+                        nexturl = "/show-" + nextid + ".aspx";
+                        nexttitle = DSmymodel.Tables[0].Rows[index - 1]["title"].ToString();
                     }
-                    if (j == idex + 1)
+                    if (j == index + 1)
                     {
-                        next = navurl + classid + ".aspx";
+                        previousurl = navurl + classid + ".aspx";
                         previoustitle = classname;
                     }
                     else
                     {
-                        int ilast = (int)DSmymodel.Tables[0].Rows[idex + 1]["Id"];
-                        next = "/show-" + ilast.ToString() + ".aspx";
-                        previoustitle = DSmymodel.Tables[0].Rows[idex + 1]["title"].ToString();
+                        int previousid = (int)DSmymodel.Tables[0].Rows[index + 1]["Id"];
+                        previousurl = "/show-" + previousid + ".aspx";
+                        previoustitle = DSmymodel.Tables[0].Rows[index + 1]["title"].ToString();
                     }
                     break;
                 }
             }
-            template = template.Replace("<%previousurl%>", next);
+            template = template.Replace("<%previousurl%>", previousurl);
             template = template.Replace("<%previoustitle%>", previoustitle);
             template = template.Replace("<%nexturl%>", nexturl);
             template = template.Replace("<%nexttitle%>", nexttitle);

@@ -24,13 +24,13 @@ namespace Solsabex.Web
                         if (PageValidate.IsInt(id))//判断提交过来的数值类型是否有效
                         {
                             string ip = PageRequest.GetIP();
-                            GetCookies gco = new GetCookies();
-                            string cid = gco.GetCookie(ip);
-                            if (cid == null)
+                            GetCookies cookies = new GetCookies();
+                            string viewedids = cookies.GetCookie(ip);
+                            if (viewedids == null)
                             {
-                                cid = "";
+                                viewedids = "";
                             }
-                            int findid = ("," + cid).LastIndexOf("," + id + ",");
+                            int findid = ("," + viewedids).LastIndexOf("," + id + ",");
                             int hits= 0;
                             try
                             {
@@ -48,8 +48,8 @@ namespace Solsabex.Web
                             if (findid==-1)//判断本IP是否已访问过该ID
                             {
                                 gethits(int.Parse(id), hits);//调用点击数处理方法
-                                cid += id + ","; //ID值以,分隔
-                                gco.SaveCookie(ip, cid, 24);
+                                viewedids += id + ","; //ID值以,分隔
+                                cookies.SaveCookie(ip, viewedids, 24);
                             }
                             else
                             {

@@ -17,8 +17,8 @@ namespace Solsabex.Web
            //获取栏目静态页结果集输出
             if (PageValidate.IsInt(classid))
             {if (new Solsabex_Class().Exists(int.Parse(classid))){
-            object objintempinfo = new Solsabex_TemplateJet().doTemplate(null,null, null, page, classid, null, "分类", null);
-                Response.Write(objintempinfo.ToString());
+            object html = new Solsabex_TemplateJet().doTemplate(null,null, null, page, classid, null, "分类", null);
+                Response.Write(html.ToString());
             }
             else
             { Response.Write("该分类不存在!"); }

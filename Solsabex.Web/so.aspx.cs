@@ -34,8 +34,8 @@ namespace Solsabex.Web
             ConfigFileExt = ConfigHelper.GetConfigString("TemplateFileExt");
 
             //页面缓存，加快加载速度
-            object u404_cache = DataCache.GetCache(CacheDomain + "so_tempcache");
-            if (u404_cache == null)
+            object so_cache = DataCache.GetCache(CacheDomain + "so_tempcache");
+            if (so_cache == null)
             {
                 ReTemp = Fso.ReadFile(Server.MapPath(ConfigPath + "so" + ConfigFileExt));
                 //写站点缓存
@@ -44,22 +44,22 @@ namespace Solsabex.Web
             }
             else
             {
-                ReTemp = u404_cache.ToString();
+                ReTemp = so_cache.ToString();
             }
             string Key = FormatInput.NoSql(Request.Params["key"]);
-            StringBuilder stemp = new StringBuilder();
+            StringBuilder strwhere = new StringBuilder();
             if (!string.IsNullOrEmpty(Key))
             {
-                stemp.Append(" where  classid in(50,51) and (title like '%" + Key.Replace("'", "''") + "%')");
+                strwhere.Append(" where  classid in(50,51) and (title like '%" + Key.Replace("'", "''") + "%')");
             }
             else
             {
-                stemp.Append(" where  classid in(50,51)");
+                strwhere.Append(" where  classid in(50,51)");
             }
             Object ReadPage;
             if (!string.IsNullOrEmpty(ReTemp))
             {
-                ReadPage = new Solsabex_TemplateJet().doTemplate(ReTemp, ConfigPath, ConfigFileExt, Page, null, null, "搜索", stemp.ToString());
+                ReadPage = new Solsabex_TemplateJet().doTemplate(ReTemp, ConfigPath, ConfigFileExt, Page, null, null, "搜索", strwhere.ToString());
                 ReTemp = new Solsabex_TemplateJet().Replace(ReadPage.ToString(), "\\<%so.key\\%>", HttpUtility.HtmlEncode(Key));
                 Response.Write(ReTemp.ToString());
             }

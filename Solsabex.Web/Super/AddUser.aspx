@@ -12,7 +12,7 @@
 <asp:RequiredFieldValidator ID="AdminPassValidator" runat="server" ControlToValidate="AdminPass" ErrorMessage="请输入密码" />
 <asp:Label ID="AdminPassTip" runat="server" /></p>
 <p>确认密码：<asp:TextBox ID="SureAdminPass" runat="server" TextMode="Password" />
-<asp:RequiredFieldValidator ID="SureAdminPassalidator" runat="server" ControlToValidate="SureAdminPass" ErrorMessage="请再次输入密码" />
+<asp:RequiredFieldValidator ID="SureAdminPassValidator" runat="server" ControlToValidate="SureAdminPass" ErrorMessage="请再次输入密码" />
 <asp:Label ID="SureAdminPassTip" runat="server" /></p>
 <p><asp:Button ID="Submit" runat="server" Text="添加" OnClick="AddAdmin" /> <a href="ListUser.aspx">返回列表</a></p>
 </form>

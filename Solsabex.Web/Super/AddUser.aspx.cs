@@ -16,7 +16,7 @@ namespace Solsabex.Web.Super
         protected RequiredFieldValidator AdminPassValidator;
         protected Label AdminPassTip;
         protected TextBox SureAdminPass;
-        protected RequiredFieldValidator SureAdminPassalidator;
+        protected RequiredFieldValidator SureAdminPassValidator;
         protected Label SureAdminPassTip;
         protected Button Submit;
 
@@ -71,7 +71,7 @@ namespace Solsabex.Web.Super
             }
            else  if (adminpass != sureadminpass)
             {
-                SureAdminPassalidator.Visible = false;
+                SureAdminPassValidator.Visible = false;
                 SureAdminPassTip.Visible = true;
                 SureAdminPassTip.Text = "<font color=red>密码和确认码不一致！</font>";
                 SureAdminPass.Focus();

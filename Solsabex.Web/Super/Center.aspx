@@ -8,8 +8,8 @@
 <p><asp:LinkButton ID="ClearAllCache" runat="server" OnClick="ClearAll">清空所有缓存</asp:LinkButton></p>
 <p><asp:LinkButton ID="ClearIndex" runat="server" OnClick="ClearIndexCache">清空首页缓存</asp:LinkButton> 已清除：<asp:Label ID="index" runat="server" /></p>
 <p><asp:LinkButton ID="tempcache" runat="server" OnClick="ClearTempCache">清空模板缓存</asp:LinkButton> 已清除：<asp:Label ID="temptip" runat="server" /></p>
-<p><asp:LinkButton ID="classnode" runat="server" OnClick="getCacheList">清空栏目列表缓存</asp:LinkButton> 已清除：<asp:Label ID="list" runat="server" /></p>
-<p><asp:LinkButton ID="treecache" runat="server" OnClick="getCacheClassTree">清空栏目树缓存</asp:LinkButton> 已清除：<asp:Label ID="tree" runat="server" /></p>
+<p><asp:LinkButton ID="classnode" runat="server" OnClick="ClearListCache">清空栏目列表缓存</asp:LinkButton> 已清除：<asp:Label ID="list" runat="server" /></p>
+<p><asp:LinkButton ID="treecache" runat="server" OnClick="ClearTreeCache">清空栏目树缓存</asp:LinkButton> 已清除：<asp:Label ID="tree" runat="server" /></p>
 </form>
 </body>
 </html>

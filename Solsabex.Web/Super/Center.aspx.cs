@@ -22,11 +22,11 @@ namespace Solsabex.Web.Super
         protected LinkButton treecache;
         protected Label tree;
 
-        public string cachedoamin { get; set; }
+        public string cachedomain { get; set; }
         protected void Page_Load(object sender, EventArgs e)
         {
             ClientJs.CheckLoginRoot(this);
-            cachedoamin = ConfigHelper.GetConfigString("CacheDomain");
+            cachedomain = ConfigHelper.GetConfigString("CacheDomain");
             
         }
         //清空所有缓存
@@ -37,16 +37,16 @@ namespace Solsabex.Web.Super
             //删除Template文件夹下的模板
             ClearTempCache(this, null);
             //清空设定List缓存
-            getCacheList(this, null);
+            ClearListCache(this, null);
             //更新tree缓存
-            getCacheClassTree(this, null);
+            ClearTreeCache(this, null);
         }
         //清空首页缓存
         protected void ClearIndexCache(object sender, System.EventArgs e)
         {
-            if (DataCache.GetCache(cachedoamin + "index_cache") != null)
+            if (DataCache.GetCache(cachedomain + "index_cache") != null)
             {
-                DataCache.ClearCache(cachedoamin + "index_cache");
+                DataCache.ClearCache(cachedomain + "index_cache");
                 index.Text = "index_cache";
             }
             else
@@ -56,7 +56,7 @@ namespace Solsabex.Web.Super
         //清空模版缓存
         protected void ClearTempCache(object sender, System.EventArgs e)
         {
-            bool ispost = true;
+            bool nonecleared = true;
             string temppath = ConfigHelper.GetConfigString("TemplatePath");
             string tempext = ConfigHelper.GetConfigString("TemplateFileExt");
             Fso.SetRootPath(System.Web.HttpContext.Current.Server.MapPath(temppath));
@@ -65,71 +65,71 @@ namespace Solsabex.Web.Super
             foreach (FsoItem doc in items)
             {
                 string tempfile = doc.Name.Substring(0, doc.Name.Length - tempext.Length);//除掉后缀的模版名字
-                if (DataCache.GetCache(cachedoamin + tempfile + "_tempcache") != null)//如果缓存存在
+                if (DataCache.GetCache(cachedomain + tempfile + "_tempcache") != null)//如果缓存存在
                 {
-                    DataCache.ClearCache(cachedoamin + tempfile + "_tempcache");//清空缓存tempfile.cache   
+                    DataCache.ClearCache(cachedomain + tempfile + "_tempcache");//清空缓存tempfile.cache   
                     temptip.Text += tempfile + "_tempcache <font color=red>|</font> ";
-                    ispost = false;
+                    nonecleared = false;
                 }
             }
-            if (ispost) temptip.Text = "";
+            if (nonecleared) temptip.Text = "";
             temptip.Visible = true;
         }
         ///<summary>
         /// 清空缓存-每个栏目更新列表缓存
         ///</summary>
-        protected void getCacheList(object sender, System.EventArgs e)
+        protected void ClearListCache(object sender, System.EventArgs e)
         {
             ReadWriteConfig rwc = new ReadWriteConfig();
             string classcache = rwc.GetListValue("classcache");//列表缓存存放文件
             string[] cacheclass = classcache.Split(',');
             list.Text = "";
-            bool ispost = true;
+            bool nonecleared = true;
             foreach (string filename in cacheclass)
             {
                 DataSet ds = new Solsabex.BLL.Solsabex_Class().GetList(null);
                 foreach (DataRow dr in ds.Tables[0].Rows)
                 {
                     string filepath = string.Format(filename, dr["ClassId"].ToString());
-                    if (DataCache.GetCache(cachedoamin + filepath) != null)
+                    if (DataCache.GetCache(cachedomain + filepath) != null)
                     {
-                        DataCache.ClearCache(cachedoamin + filepath);
+                        DataCache.ClearCache(cachedomain + filepath);
                         list.Text += filepath + " <font color=red>|</font> ";
-                        ispost = false;
+                        nonecleared = false;
                     }
                 }
                 
             }
-            if (ispost) list.Text = "";
+            if (nonecleared) list.Text = "";
             list.Visible = true;
 
         }
         ///<summary>
         /// 清空缓存-每个栏目更新树缓存
         ///</summary>
-        protected void getCacheClassTree(object sender, System.EventArgs e)
+        protected void ClearTreeCache(object sender, System.EventArgs e)
         {
             ReadWriteConfig rwc = new ReadWriteConfig();
             string treecache = rwc.GetListValue("treecache");//树型缓存存放文件
             string[] cacheclass = treecache.Split(',');
             tree.Text = "";
-            bool ispost = true;
+            bool nonecleared = true;
             foreach (string filename in cacheclass)
             {
                 DataSet ds = new Solsabex.BLL.Solsabex_Class().GetList(null);
                 foreach (DataRow dr in ds.Tables[0].Rows)
                 {
                     string filepath = string.Format(filename, dr["ClassList"].ToString());
-                    if (DataCache.GetCache(cachedoamin + filepath) != null)
+                    if (DataCache.GetCache(cachedomain + filepath) != null)
                     {
-                        DataCache.ClearCache(cachedoamin + filepath);
+                        DataCache.ClearCache(cachedomain + filepath);
                         tree.Text += filepath + " <font color=red>|</font> ";
-                        ispost = false;
+                        nonecleared = false;
                     }
                 }
 
             }
-            if (ispost) tree.Text = "";
+            if (nonecleared) tree.Text = "";
             tree.Visible = true;
         }
     }

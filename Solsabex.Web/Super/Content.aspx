@@ -25,8 +25,8 @@ function CheckAddContent() {
 <p>点击数：<asp:TextBox ID="Hits" runat="server" Text="0" Columns="6" />
 <asp:CheckBox ID="IsShow" runat="server" Text="显示" Checked="true" /> <asp:CheckBox ID="IsRecommend" runat="server" Text="推荐" /></p>
 <p>作者：<asp:TextBox ID="Author" runat="server" /> 发布时间：<asp:TextBox ID="PostTime" runat="server" /></p>
-<p><asp:Button ID="AddConent" runat="server" Text="添加" OnClick="AddConent_Click" />
-<asp:Button ID="EditContent" runat="server" Text="修改" OnClick="EditConent_Click" /> <a href="ListContent.aspx">返回列表</a></p>
+<p><asp:Button ID="AddContent" runat="server" Text="添加" OnClick="AddContent_Click" />
+<asp:Button ID="EditContent" runat="server" Text="修改" OnClick="EditContent_Click" /> <a href="ListContent.aspx">返回列表</a></p>
 </form>
 </body>
 </html>

@@ -31,7 +31,7 @@ namespace Solsabex.Web.Super
         protected CheckBox IsShow;
         protected TextBox Author;
         protected TextBox PostTime;
-        protected Button AddConent;
+        protected Button AddContent;
         protected Button EditContent;
 
         private Solsabex.Model.Solsabex_Content model = new Solsabex.Model.Solsabex_Content();
@@ -52,7 +52,7 @@ namespace Solsabex.Web.Super
                     try
                     {
                         EditContent.Attributes.Add("onclick", "return CheckAddContent()");
-                        AddConent.Visible = false;//invalidate the AddContent button before Postback
+                        AddContent.Visible = false;//invalidate the AddContent button before Postback
                         showcontent(Convert.ToInt32(id));
                     }
                     catch (Exception ex)
@@ -63,7 +63,7 @@ namespace Solsabex.Web.Super
                 else          //添加内容
                 {
                     DdlMenu_bind(0);
-                    AddConent.Attributes.Add("onclick", "return CheckAddContent()");
+                    AddContent.Attributes.Add("onclick", "return CheckAddContent()");
                     EditContent.Visible = false;
                     PostTime.Text = DateTime.Now.ToString("yyyy-MM-dd");
                 }
@@ -123,12 +123,12 @@ namespace Solsabex.Web.Super
             }
         }
         // 添加文章信息
-        protected void AddConent_Click(object sender, EventArgs e)
+        protected void AddContent_Click(object sender, EventArgs e)
         {
             //内容写入数据库
             if (FileUpload1.HasFile)
             {
-                if (Upload1() == true)
+                if (UploadBigPic() == true)
                 {
                 }
                 else
@@ -164,12 +164,12 @@ namespace Solsabex.Web.Super
         }
 
         //编辑文章信息
-        protected void EditConent_Click(object sender, EventArgs e)
+        protected void EditContent_Click(object sender, EventArgs e)
         {
             //内容写入数据库
             if (FileUpload1.HasFile)
             {
-                if (Upload1() == true)
+                if (UploadBigPic() == true)
                 {
                 }
                 else
@@ -215,13 +215,13 @@ namespace Solsabex.Web.Super
         /// <summary>
         /// 图片上传所用方法
         /// </summary>
-        protected bool Upload1()
+        protected bool UploadBigPic()
         {
             if (FileUpload1.HasFile)
             {
-                string classpath = FileUpload1.PostedFile.ContentType;  //文件类型
+                string contenttype = FileUpload1.PostedFile.ContentType;  //文件类型
                 string extension = System.IO.Path.GetExtension(FileUpload1.PostedFile.FileName).ToLower();  //扩展名
-                if ((classpath == "image/bmp" || classpath == "image/gif" || classpath == "image/pjpeg" || classpath == "image/jpeg")
+                if ((contenttype == "image/bmp" || contenttype == "image/gif" || contenttype == "image/pjpeg" || contenttype == "image/jpeg")
                     && (extension == ".bmp" || extension == ".gif" || extension == ".jpg" || extension == ".jpeg"))
                 {
                     string path = FileUpload1.PostedFile.FileName;  //完整路径获得

@@ -27,7 +27,7 @@ namespace Solsabex.Web.Super
             {
                 AdminPassTip.Visible = false;
                 SureAdminPassTip.Visible = false;
-                Load_Aadmin();
+                LoadAdmin();
             }
         }
 
@@ -36,11 +36,11 @@ namespace Solsabex.Web.Super
             if (AdminPass.Text.Trim() != "" && SureAdminPass.Text.Trim() != "")
             {
                 if (CheckEdit())
-                { Load_Aadmin(); }
+                { LoadAdmin(); }
             }
         }
 
-        protected void Load_Aadmin()
+        protected void LoadAdmin()
         {
             string stid = Request["EditId"];
             int id = 0;

@@ -158,7 +158,7 @@ namespace Solsabex.Web.Super
                 LinkButton btnshow = (LinkButton)e.Item.FindControl("btnshow");
 
                 DropDownList txtType = (DropDownList)e.Item.FindControl("txtType");
-                string liststlye = "<span style=width:{0}px;text-align:right;display:inline-block;>{1}{2}</span>";
+                string liststyle = "<span style=width:{0}px;text-align:right;display:inline-block;>{1}{2}</span>";
                 string openfolder = "<img src=images/openfolder.gif align=absmiddle />";
                 string filepic = "<img src=images/file.jpg align=absmiddle />";
                 string spacer = "<img src=images/t.gif align=absmiddle />";
@@ -182,7 +182,7 @@ namespace Solsabex.Web.Super
                 else
                 {
                     //得出缩进样式以区分分类级别,增加图片
-                    LitFirst.Text = string.Format(liststlye, (ClassSd * 20), spacer, filepic);
+                    LitFirst.Text = string.Format(liststyle, (ClassSd * 20), spacer, filepic);
                 }
                 string ConfigPath = ConfigHelper.GetConfigString("TemplatePath");//获取模板路径
                 string ConfigFileExt = ConfigHelper.GetConfigString("TemplateFileExt");//获取模板扩展名

@@ -31,14 +31,14 @@ namespace Solsabex.Web.Super
         /// <summary>
         /// 每页显示记录数
         /// </summary>
-        private int _pagenum;
+        private int _pagesize;
         /// <summary>
         /// 每页显示记录数
         /// </summary>
-        public int pagenum
+        public int pagesize
         {
-            set { _pagenum = value; }
-            get { return _pagenum; }
+            set { _pagesize = value; }
+            get { return _pagesize; }
         }
         /// <summary>
         /// 当前页数
@@ -97,20 +97,20 @@ namespace Solsabex.Web.Super
             keywords = Request["Key"];
             classid = Request["ClassId"] != null ? Convert.ToInt32(Request["ClassId"]) : 0;
             //每页显示记录数
-            pagenum = 8;
+            pagesize = 8;
             if (!IsPostBack)
             {
                 //绑定栏目目录下拉框
                 DdlMenu_bind(classid);
                 //绑定
                 Repeater_Content_Bind();
-                int ids = Convert.ToInt32(Request.QueryString["Id"]);
+                int id = Convert.ToInt32(Request.QueryString["Id"]);
                 if (Request.QueryString["Act"] == "show")
                 {
                     string IsShow = Request.QueryString["ReId"] == "1" ? "0" : "1";
                     if (IsShow != null)
                     {
-                        bll.IsShow(ids, Convert.ToByte(IsShow));
+                        bll.IsShow(id, Convert.ToByte(IsShow));
                         ReUrl();
                     }
                 }
@@ -119,7 +119,7 @@ namespace Solsabex.Web.Super
                     string IsRecommend = Request.QueryString["ReId"] == "1" ? "0" : "1";
                     if (IsRecommend != null)
                     {
-                        bll.IsRecommend(ids, Convert.ToByte(IsRecommend));
+                        bll.IsRecommend(id, Convert.ToByte(IsRecommend));
                         ReUrl();
                     }
                 }
@@ -167,13 +167,13 @@ namespace Solsabex.Web.Super
         protected void Repeater_Content_Bind()
         {
             //开始取得要显示的记录集
-            int ppageint = 0;
-            int cpageint = 0;
-            int.TryParse(currentpages, out cpageint);
-            if (cpageint != 0)
-                ppageint = cpageint - 1;
+            int pageindex = 0;
+            int page = 0;
+            int.TryParse(currentpages, out page);
+            if (page != 0)
+                pageindex = page - 1;
             CountPageNum();
-            Repeater_Content.DataSource = bll.GetList(where, pagenum, ppageint);
+            Repeater_Content.DataSource = bll.GetList(where, pagesize, pageindex);
             Repeater_Content.DataBind();
         }
         /// <summary>
@@ -200,9 +200,9 @@ namespace Solsabex.Web.Super
                 where = "";
             }
             where = sb.ToString();
-            int recordcounst = bll.GetCount(where);
-            int pagecount = recordcounst / pagenum;
-            pages = (recordcounst % pagenum == 0) ? (pagecount) : (pagecount + 1);
+            int recordcount = bll.GetCount(where);
+            int pagecount = recordcount / pagesize;
+            pages = (recordcount % pagesize == 0) ? (pagecount) : (pagecount + 1);
         }
         //绑定顶级栏目
         protected string ClassName(string id)

@@ -23,7 +23,7 @@ namespace Solsabex.Web.Super
 
         #region 属性定义
         private int _pages;
-        private int _pagenum;
+        private int _pagesize;
         private string _currentpages;
         private string _keywords;
         private string _where;
@@ -35,10 +35,10 @@ namespace Solsabex.Web.Super
             get { return this._pages; }
             set { this._pages = value; }
         }
-        public int pagenum
+        public int pagesize
         {
-            get { return this._pagenum; }
-            set { this._pagenum = value; }
+            get { return this._pagesize; }
+            set { this._pagesize = value; }
         }
         public string currentpages
         {
@@ -63,19 +63,19 @@ namespace Solsabex.Web.Super
             currentpages = (Request["Page"] != null) ? Request["Page"] : "1";
             keywords = Request["Key"];
 
-            pagenum = 8;
+            pagesize = 8;
             if (!IsPostBack) Repeater_Feed_Bind();    
         }
 
         #region Repeater_Feed_Bind
         protected void Repeater_Feed_Bind()
         {
-            int startRecord = 0;
-            int cupages = 0;
-            Int32.TryParse(currentpages, out cupages);
-            if (cupages != 0) startRecord = cupages - 1;
+            int pageindex = 0;
+            int page = 0;
+            Int32.TryParse(currentpages, out page);
+            if (page != 0) pageindex = page - 1;
             CountPageNum();
-            Repeater_Feed.DataSource = bll.GetList(where, pagenum, startRecord);
+            Repeater_Feed.DataSource = bll.GetList(where, pagesize, pageindex);
             Repeater_Feed.DataBind();
         }
         #endregion
@@ -85,9 +85,9 @@ namespace Solsabex.Web.Super
         {
             string mykey = keywords;
             where = (mykey != "" && mykey != null) ? mykey : "";
-            int tt = bll.GetCount(where);
-            int nn = tt / pagenum;
-            pages = (tt % pagenum == 0) ? nn : nn + 1;
+            int recordcount = bll.GetCount(where);
+            int pagecount = recordcount / pagesize;
+            pages = (recordcount % pagesize == 0) ? pagecount : pagecount + 1;
         }
         #endregion
 
@@ -103,9 +103,9 @@ namespace Solsabex.Web.Super
         #region 删除选中  btnDel_Click
         protected void btnDel_Click(object sender, EventArgs e)
         {
-            foreach (RepeaterItem LXh in Repeater_Feed.Items)
-                if (((CheckBox)LXh.FindControl("CheckBox1")).Checked)
-                    bll.Delete(int.Parse(((HiddenField)LXh.FindControl("hidFeedID")).Value.Trim()));
+            foreach (RepeaterItem item in Repeater_Feed.Items)
+                if (((CheckBox)item.FindControl("CheckBox1")).Checked)
+                    bll.Delete(int.Parse(((HiddenField)item.FindControl("hidFeedID")).Value.Trim()));
             ReUrl();
         }
         #endregion

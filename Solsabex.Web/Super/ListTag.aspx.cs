@@ -29,14 +29,14 @@ namespace Solsabex.Web.Super
         /// <summary>
         /// 每页显示记录数
         /// </summary>
-        private int _pagenum;
+        private int _pagesize;
         /// <summary>
         /// 每页显示记录数
         /// </summary>
-        public int pagenum
+        public int pagesize
         {
-            set { _pagenum = value; }
-            get { return _pagenum; }
+            set { _pagesize = value; }
+            get { return _pagesize; }
         }
         /// <summary>
         /// 当前页数
@@ -82,7 +82,7 @@ namespace Solsabex.Web.Super
             currentpages = Request["Page"] != null ? Request["Page"] : "1";
             keywords = Request["Key"];
             //每页显示记录数
-            pagenum = 8;
+            pagesize = 8;
             if (!IsPostBack)
                 Repeater_ListTag_Bind();
             if (Request["Id"] != null)
@@ -96,13 +96,13 @@ namespace Solsabex.Web.Super
         {
 
             //开始取得要显示的记录集
-            int ppageint = 0;
-            int cpageint = 0;
-            int.TryParse(currentpages, out cpageint);
-            if (cpageint != 0)
-                ppageint = cpageint - 1;
+            int pageindex = 0;
+            int page = 0;
+            int.TryParse(currentpages, out page);
+            if (page != 0)
+                pageindex = page - 1;
             CountPageNum();
-            Repeater_ListTag.DataSource = bll.GetList(where, pagenum, ppageint);
+            Repeater_ListTag.DataSource = bll.GetList(where, pagesize, pageindex);
             Repeater_ListTag.DataBind();
         }
 
@@ -110,9 +110,9 @@ namespace Solsabex.Web.Super
         {
             string Keywords = keywords != null ? keywords.Replace("'", "''") : null;
             where = (Keywords != "" && Keywords != null) ? " where tag like '%" + Keywords + "%' or  title like '%" + Keywords + "%' " : "";
-            int recordcounst = bll.GetCount(where);
-            int pagecount = recordcounst / pagenum;
-            pages = (recordcounst % pagenum == 0) ? (pagecount) : (pagecount + 1);
+            int recordcount = bll.GetCount(where);
+            int pagecount = recordcount / pagesize;
+            pages = (recordcount % pagesize == 0) ? (pagecount) : (pagecount + 1);
         }
         protected void Search(object sender, EventArgs e)
         {

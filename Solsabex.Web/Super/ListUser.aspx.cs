@@ -30,14 +30,14 @@ namespace Solsabex.Web.Super
         /// <summary>
         /// 每页显示记录数
         /// </summary>
-        private int _pagenum;
+        private int _pagesize;
         /// <summary>
         /// 每页显示记录数
         /// </summary>
-        public int pagenum
+        public int pagesize
         {
-            set { _pagenum = value; }
-            get { return _pagenum; }
+            set { _pagesize = value; }
+            get { return _pagesize; }
         }
         /// <summary>
         /// 当前页数
@@ -83,7 +83,7 @@ namespace Solsabex.Web.Super
             currentpages = Request["Page"] != null ? Request["Page"] : "1";
             keywords = Request["Key"];
             //每页显示记录数
-            pagenum = 8;
+            pagesize = 8;
             if (!IsPostBack)
                 Repeater_ListUser_Bind();
             if (Request["EditId"] != null)
@@ -97,22 +97,22 @@ namespace Solsabex.Web.Super
         {
 
             //开始取得要显示的记录集
-            int ppageint = 0;
-            int cpageint = 0;
-            int.TryParse(currentpages, out cpageint);
-            if (cpageint != 0)
-                ppageint = cpageint - 1;
+            int pageindex = 0;
+            int page = 0;
+            int.TryParse(currentpages, out page);
+            if (page != 0)
+                pageindex = page - 1;
             CountPageNum();
-            Repeater_ListUser.DataSource = bll.GetList(where, pagenum, ppageint);
+            Repeater_ListUser.DataSource = bll.GetList(where, pagesize, pageindex);
             Repeater_ListUser.DataBind();
         }
         protected void CountPageNum()
         {
             string Keywords = keywords != null ? keywords.Replace("'", "''") : null;
             where = (Keywords != "" && Keywords != null) ? " where adminname like '%" + Keywords + "%'" : "";
-            int recordcounst = bll.GetCount(where);
-            int pagecount = recordcounst / pagenum;
-            pages = (recordcounst % pagenum == 0) ? (pagecount) : (pagecount + 1);
+            int recordcount = bll.GetCount(where);
+            int pagecount = recordcount / pagesize;
+            pages = (recordcount % pagesize == 0) ? (pagecount) : (pagecount + 1);
         }
         protected void Search(object sender, EventArgs e)
         {
@@ -123,7 +123,7 @@ namespace Solsabex.Web.Super
 
         protected void btnDel_Click(object sender, EventArgs e)
         {
-            int LogNum = 0;
+            int inusecount = 0;
             int AdminID;
             foreach (RepeaterItem item in this.Repeater_ListUser.Items)
             {
@@ -137,13 +137,13 @@ namespace Solsabex.Web.Super
                     }
                     else
                     {
-                        LogNum++;
+                        inusecount++;
                     }
                 }
             }
-            if (LogNum > 0)
+            if (inusecount > 0)
             {
-                ClientJs.ShowAndRedirect(this, "有" + LogNum + "个不能删除帐号，因为此帐号正在使用中！", "ListUser.aspx?Key=" + Server.UrlEncode(keywords) + "&Page=" + currentpages);
+                ClientJs.ShowAndRedirect(this, "有" + inusecount + "个不能删除帐号，因为此帐号正在使用中！", "ListUser.aspx?Key=" + Server.UrlEncode(keywords) + "&Page=" + currentpages);
             }
             else
             {

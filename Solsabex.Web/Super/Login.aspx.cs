@@ -12,8 +12,8 @@ namespace Solsabex.Web.Super
         protected HtmlForm form1;
         protected HtmlInputText adminname;
         protected RequiredFieldValidator adminnameValidator;
-        protected HtmlInputPassword adminpasswrod;
-        protected RequiredFieldValidator adminpasswrodValidator;
+        protected HtmlInputPassword adminpassword;
+        protected RequiredFieldValidator adminpasswordValidator;
         protected HtmlInputText code;
         protected RequiredFieldValidator codeFieldValidator;
         protected ImageButton ImageLogin;
@@ -34,7 +34,7 @@ namespace Solsabex.Web.Super
                 }
                 GetSession.Del("CheckCode");//验证码只用一次
                 string loginname = FormatInput.NoSql(adminname.Value.ToString());
-                string password = FormatInput.MD5(adminpasswrod.Value.ToString(), false);
+                string password = FormatInput.MD5(adminpassword.Value.ToString(), false);
                 Solsabex.BLL.Solsabex_Admin bll = new Solsabex.BLL.Solsabex_Admin();
                 DataSet ds = bll.Exists(loginname, "");
                 if (ds.Tables[0].Rows.Count > 0)

@@ -6,7 +6,7 @@
 <body>
 <form id="form1" runat="server">
 <p>标签名：<asp:TextBox ID="TagName" runat="server" />
-<asp:RequiredFieldValidator ID="TagNameValidtor" runat="server" ControlToValidate="TagName" ErrorMessage="请输入标签名" /> (模板中写作 &lt;%标签名%&gt;)</p>
+<asp:RequiredFieldValidator ID="TagNameValidator" runat="server" ControlToValidate="TagName" ErrorMessage="请输入标签名" /> (模板中写作 &lt;%标签名%&gt;)</p>
 <p>说明：<asp:TextBox ID="TagAsName" runat="server" />
 <asp:RequiredFieldValidator ID="TagAsNameValidator" runat="server" ControlToValidate="TagAsName" ErrorMessage="请输入说明" /></p>
 <p>内容：<br /><FCKeditorV2:FCKeditor ID="TagContent" runat="server" Rows="15" Columns="80" /></p>

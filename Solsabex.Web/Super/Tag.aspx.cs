@@ -16,7 +16,7 @@ namespace Solsabex.Web.Super
     {
         protected HtmlForm form1;
         protected TextBox TagName;
-        protected RequiredFieldValidator TagNameValidtor;
+        protected RequiredFieldValidator TagNameValidator;
         protected TextBox TagAsName;
         protected RequiredFieldValidator TagAsNameValidator;
         protected FredCK.FCKeditorV2.FCKeditor TagContent;
@@ -36,11 +36,11 @@ namespace Solsabex.Web.Super
                         bnedit.Visible = true;
                         bnadd.Visible = false;
                         Solsabex.BLL.Solsabex_Tag bll = new Solsabex.BLL.Solsabex_Tag();
-                        Solsabex.Model.Solsabex_Tag moedl = new Solsabex.Model.Solsabex_Tag();
-                        moedl = bll.GetModel(int.Parse(id));
-                        TagName.Text = moedl.Tag.ToString();
-                        TagAsName.Text = moedl.Title.ToString();
-                        TagContent.Value = moedl.Content.ToString();
+                        Solsabex.Model.Solsabex_Tag model = new Solsabex.Model.Solsabex_Tag();
+                        model = bll.GetModel(int.Parse(id));
+                        TagName.Text = model.Tag.ToString();
+                        TagAsName.Text = model.Title.ToString();
+                        TagContent.Value = model.Content.ToString();
 
                     }
                     catch (Exception err)

@@ -77,8 +77,8 @@ namespace Solsabex.Web.Super
                 {
                     if (path != null)
                     {
-                        string lastName = System.IO.Path.GetExtension(path);
-                        if (lastName == ".html" || lastName == ".htm" || lastName == ".css" || lastName == ".js" || lastName == ".xml" || lastName == ".txt")
+                        string extension = System.IO.Path.GetExtension(path);
+                        if (extension == ".html" || extension == ".htm" || extension == ".css" || extension == ".js" || extension == ".xml" || extension == ".txt")
                         {
                             string mappedPath = HttpContext.Current.Server.MapPath(path.Replace("\\", "/"));
                             if (IsInsideRoot(mappedPath))
@@ -183,7 +183,7 @@ namespace Solsabex.Web.Super
 
             string ico = "";
             string target = "";
-            string lastName = "";
+            string extension = "";
             string lastModifyHtml = "";
             foreach (FsoItem fi in files)
             {
@@ -197,8 +197,8 @@ namespace Solsabex.Web.Super
                 else
                 {
                     ico = getico(fi.Name);
-                    lastName = System.IO.Path.GetExtension(fi.Name);
-                    if (lastName != ".html" && lastName != ".htm" && lastName != ".css" && lastName != ".js" && lastName != ".xml" &&lastName!=".txt")
+                    extension = System.IO.Path.GetExtension(fi.Name);
+                    if (extension != ".html" && extension != ".htm" && extension != ".css" && extension != ".js" && extension != ".xml" &&extension!=".txt")
                     {
                         target = "target=_blank";
                         lastModifyHtml = "<a href=" + fi.FullName + " " + target + "><font color=blue>浏览</font></a>";

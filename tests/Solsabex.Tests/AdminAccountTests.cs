@@ -27,7 +27,7 @@ namespace Solsabex.Tests
                 browser.Get("/SetCode.aspx");
             }
             browser.Get("/Super/Login.aspx");
-            return browser.Submit("ImageLogin", new Dictionary<string, string> { { "adminname", name }, { "adminpasswrod", password }, { "code", code } });
+            return browser.Submit("ImageLogin", new Dictionary<string, string> { { "adminname", name }, { "adminpassword", password }, { "code", code } });
         }
 
         private static void AddAccount(string name, string password)

@@ -106,7 +106,7 @@ namespace Solsabex.Tests
             Browser admin = _site.Admin();
             admin.Get("/Super/Content.aspx");
             MultipartFormDataContent upload = Upload(File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "site/picture.gif")), "picture.gif", "image/gif");
-            admin.Submit("AddConent", new Dictionary<string, string>
+            admin.Submit("AddContent", new Dictionary<string, string>
             {
                 { "MainTitle", "后台文章" }, { "DdlMenu", classId }, { "Keyword", "后台" }, { "FckContent", "<p>后台<b>正文</b></p>" }, { "Author", "编辑" }, { "PostTime", "2026-12-10" }
             }, upload);

@@ -94,7 +94,7 @@ namespace Solsabex.Tests
             Browser browser = new Browser(Url);
             browser.Get("/SetCode.aspx");
             browser.Get("/Super/Login.aspx");
-            browser.Submit("ImageLogin", new Dictionary<string, string> { { "adminname", name }, { "adminpasswrod", password }, { "code", "abcd" } });
+            browser.Submit("ImageLogin", new Dictionary<string, string> { { "adminname", name }, { "adminpassword", password }, { "code", "abcd" } });
             return browser;
         }
 

@@ -65,7 +65,7 @@ namespace Solsabex.DAL
         }
         public void IsShow(string ID, byte Show)
         {
-            Show = (byte)(Show == Convert.ToByte("1") ? Convert.ToByte("0") : Convert.ToByte("1"));
+            Show = (byte)(Show == 1 ? 0 : 1);
             StringBuilder strSql = new StringBuilder();
             strSql.Append("update Solsabex_Class set ");
             strSql.Append("ClassShow=@ClassShow");

@@ -216,9 +216,9 @@ namespace Solsabex.TemplateJet
                     if (!string.IsNullOrEmpty(viewid))
                     {
                         Solsabex.Model.Solsabex_Content viewmodel = new Solsabex.BLL.Solsabex_Content().GetModel(int.Parse(viewid));
-                        title = viewmodel.Title.ToString();
-                        keyword = viewmodel.Keyword.ToString();
-                        description = viewmodel.Description.ToString();
+                        title = viewmodel.Title;
+                        keyword = viewmodel.Keyword;
+                        description = viewmodel.Description;
                         classid = viewmodel.ClassId.ToString();
                     }
                     DataSet ds = new Solsabex.BLL.Solsabex_Class().GetClassName(classid);
@@ -343,11 +343,11 @@ namespace Solsabex.TemplateJet
                 {
                     string temp = Fso.ReadFile(mappath);
                     DataCache.SetCache(cachedomain + path + "_tempcache", temp, DateTime.Now.AddMinutes(temp_cache), TimeSpan.Zero);//添加缓存，缓存为temp_cache分钟
-                    template = template.Replace(m.Groups[0].Value.ToString().Trim(), temp);
+                    template = template.Replace(m.Groups[0].Value.Trim(), temp);
                 }
                 else
                 {
-                    template = template.Replace(m.Groups[0].Value.ToString().Trim(), TemplateCache.ToString());
+                    template = template.Replace(m.Groups[0].Value.Trim(), TemplateCache.ToString());
                 }
             }
             return template;
@@ -363,7 +363,7 @@ namespace Solsabex.TemplateJet
             foreach (Match m in r[5].Matches(template))
             {
                 string fileurl = "<script Language=\"JavaScript\" type=\"text/JavaScript\" src=\"" + m.Groups[1].ToString() + ".js\"></script>";
-                template = template.Replace(m.Groups[0].Value.ToString().Trim(), fileurl);
+                template = template.Replace(m.Groups[0].Value.Trim(), fileurl);
             }
             return template;
         }
@@ -378,7 +378,7 @@ namespace Solsabex.TemplateJet
             foreach (Match m in r[6].Matches(template))
             {
                 string mcss = "<link href=\"" + m.Groups[1].ToString() + ".css\" rel=\"stylesheet\" type=\"text/css\" />";
-                template = template.Replace(m.Groups[0].Value.ToString().Trim(), mcss);
+                template = template.Replace(m.Groups[0].Value.Trim(), mcss);
             }
             return template;
         }
@@ -394,11 +394,11 @@ namespace Solsabex.TemplateJet
                 if (isnull != "")
                 {
                     string classname = "class=\"" + m.Groups[1].ToString() + "\"";
-                    strcss = strcss.Replace(m.Groups[0].Value.ToString(), classname);
+                    strcss = strcss.Replace(m.Groups[0].Value, classname);
                 }
                 else
                 {
-                    strcss = strcss.Replace(m.Groups[0].Value.ToString().Trim(), "");
+                    strcss = strcss.Replace(m.Groups[0].Value.Trim(), "");
                 }
             }
             return strcss;
@@ -409,13 +409,11 @@ namespace Solsabex.TemplateJet
         private string currentCss(string template)
         {
             string attributes = ""; //定义Nav标签里面的所包含的属性所保存的变量
-            string text = "";//定义Tree标签里面的所包含的内容所保存的变量
             string loopString = "";//定义当前标签
             foreach (Match m in r[14].Matches(template))
             {
                 attributes = m.Groups["attributes"].ToString(); //取得属于Nav标签里面的某一个属性值所保存的变量
-                text = m.Groups["text"].ToString(); //取得属于标签里面的某一个属性值所保存的变量
-                loopString = m.Groups[0].Value.ToString();//取得属性标签的正则匹配项
+                loopString = m.Groups[0].Value;//取得属性标签的正则匹配项
 
                 string showid = tagAttVal(attributes, "id"); //状态显示编号
                 string cssname = tagAttVal(attributes, "css");
@@ -430,7 +428,7 @@ namespace Solsabex.TemplateJet
                 #region 栏目级判断
                 string rawurl = HttpContext.Current.Request.RawUrl;//当前URL
                 if (rawurl.IndexOf('?') > 0) rawurl = rawurl.Substring(0, rawurl.IndexOf('?'));
-                if (showid == rawurl.Substring(0, rawurl.Length))
+                if (showid == rawurl)
                 {
                     template = template.Replace(loopString.Trim(), " class=\"" + cssname + "\"");
                 }
@@ -457,9 +455,7 @@ namespace Solsabex.TemplateJet
                 int j = DSmymodel.Tables[0].Rows.Count;
                 for (int id = 0; id < j; id++)
                 {
-                    string itemtext = template;
-                    itemtext = Replace(itemtext, @"\<%" + DSmymodel.Tables[0].Rows[id]["Tag"].ToString().Trim() + @"\%>", DSmymodel.Tables[0].Rows[id]["Content"].ToString());
-                    template = itemtext;
+                    template = Replace(template, @"\<%" + DSmymodel.Tables[0].Rows[id]["Tag"].ToString().Trim() + @"\%>", DSmymodel.Tables[0].Rows[id]["Content"].ToString());
                 }
             }
             return template;
@@ -515,7 +511,7 @@ namespace Solsabex.TemplateJet
                 cachetime = tagAttVal(attributes, "cachetime");	//缓存时间
                 navurl = tagAttVal(attributes, "url");  //类型编号连接Url
                 list = tagAttVal(attributes, "list"); // 导航标签
-                loopString = m.Groups[0].Value.ToString();  //整个标签
+                loopString = m.Groups[0].Value;  //整个标签
             }
             #region 取出缓存数据
             object TemplateCache = DataCache.GetCache(cachedomain + cachename);  //定义一个object类型的对象，将模板加缓存，循环时候直接读取缓存后面代码就不会执行一次循环的时候查询一次数据了。
@@ -609,7 +605,7 @@ namespace Solsabex.TemplateJet
 
                 attributes = m.Groups["attributes"].ToString(); //取得属标签里面的某一个属性值所保存的变量
                 text = m.Groups["text"].ToString();//标签文本
-                loopString = m.Groups[0].Value.ToString();//取得属性标签的正则匹配项
+                loopString = m.Groups[0].Value;//取得属性标签的正则匹配项
                 cachename = tagAttVal(attributes, "cachename");
                 if (string.IsNullOrEmpty(classlist))
                 {
@@ -694,7 +690,7 @@ namespace Solsabex.TemplateJet
 
                 attributes = m.Groups["attributes"].ToString(); //取得属标签里面的某一个属性值所保存的变量
                 text = m.Groups["text"].ToString();//判断值是否一致否则不显示内容
-                loopString = m.Groups[0].Value.ToString();//取得属性标签的正则匹配项
+                loopString = m.Groups[0].Value;//取得属性标签的正则匹配项
 
                 strclass = tagAttVal(attributes, "class"); //核心参数类型
                 if (!string.IsNullOrEmpty(strclass))
@@ -796,7 +792,7 @@ namespace Solsabex.TemplateJet
 
                 attributes = m.Groups["attributes"].ToString(); //取得属标签里面的某一个属性值所保存的变量
                 text = m.Groups["text"].ToString();//标签文本
-                loopString = m.Groups[0].Value.ToString();//取得属性标签的正则匹配项
+                loopString = m.Groups[0].Value;//取得属性标签的正则匹配项
                 cachename = tagAttVal(attributes, "cachename"); //缓存名称
                 cachetime = tagAttVal(attributes, "cachetime"); //缓存时间
                 strclass = tagAttVal(attributes, "class"); //栏目编号
@@ -828,7 +824,7 @@ namespace Solsabex.TemplateJet
                         if (!string.IsNullOrEmpty(strclass)) strwherecolumn += "  ClassId=" + int.Parse(strclass) + " and"; //栏目编号
                         if (!string.IsNullOrEmpty(strids)) strwherecolumn += " id=" + int.Parse(strids) + " and";
                         if (!string.IsNullOrEmpty(strrecommend)) strwherecolumn += " IsRecommend=" + int.Parse(strrecommend) + " and";
-                        if (!string.IsNullOrEmpty(strisshow)) strwherecolumn += " isshow=" + Convert.ToByte("1") + " and";
+                        if (!string.IsNullOrEmpty(strisshow)) strwherecolumn += " isshow=1 and";
                         if (strwherecolumn != "")
                         {
                             strwherecolumn = " where " + strwherecolumn.Substring(0, strwherecolumn.Length - 3);
@@ -854,8 +850,7 @@ namespace Solsabex.TemplateJet
                             int pagesize = Convert.ToInt32(strpagesize); //分页数量
                             int total = recordCount / pagesize;
                             int pagetotal = recordCount % pagesize == 0 ? total : total + 1; //总页数
-                            DataTable dtlist = new DataTable(); //暂存查询结果的DataTable对象
-                            dtlist = DSmymodel.Tables[0];
+                            DataTable dtlist = DSmymodel.Tables[0]; //暂存查询结果的DataTable对象
                             if (dtlist.Rows.Count > 0) //如果记录数据大于0
                             {
                                 int pagemax;
@@ -865,7 +860,6 @@ namespace Solsabex.TemplateJet
                                 }
                                 else
                                 { pagemax = page * pagesize + pagesize; }
-                                string sttemp = "";//显示循环字符
                                 for (int id = page * pagesize; id < pagemax; id++)
                                 {
                                     string itemtext = text.TrimEnd();
@@ -873,8 +867,7 @@ namespace Solsabex.TemplateJet
 
                                     itemtext = Replace(itemtext, @"\<%N\%>", Convert.ToString(id + 1));//计数器
                                     itemtext = Replace(itemtext, @"\<%ID\%>", DSmymodel.Tables[0].Rows[id]["Id"].ToString());//编号常量
-                                    sttemp = DSmymodel.Tables[0].Rows[id]["Title"].ToString();
-                                    itemtext = contentfun(itemtext, sttemp, @"\<%title\%>", 10);//文章标题
+                                    itemtext = contentfun(itemtext, DSmymodel.Tables[0].Rows[id]["Title"].ToString(), @"\<%title\%>", 10);//文章标题
                                     itemtext = Replace(itemtext, @"\<%ClassId\%>", DSmymodel.Tables[0].Rows[id]["ClassId"].ToString());//栏目编号
                                     itemtext = contentfun(itemtext, DSmymodel.Tables[0].Rows[id]["introduction"].ToString(), @"\<%introduction\%>", 12);//文章简介
                                     itemtext = contentfun(itemtext, DSmymodel.Tables[0].Rows[id]["subtitle"].ToString(), @"\<%subtitle\%>", 13);//文章副题
@@ -953,7 +946,7 @@ namespace Solsabex.TemplateJet
                 bool nohtml = false;
                 string strnum = null;
                 attributes = m.Groups["attributes"].ToString(); //取得属标签里面的某一个属性值所保存的变量
-                loopString = m.Groups[0].Value.ToString();//取得属性标签的正则匹配项
+                loopString = m.Groups[0].Value;//取得属性标签的正则匹配项
                 nohtml = Convert.ToBoolean(tagAttVal(attributes, "nohtml")); //是否删除HTML标签
                 strnum = tagAttVal(attributes, "num"); //截取字符数
                 if (nohtml)

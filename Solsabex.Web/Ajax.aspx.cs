@@ -88,7 +88,7 @@ namespace Solsabex.Web
 
          private void addServer()
          {
-             if (GetSession.Get("CheckCode") == null || Request.Params["imgCode"].ToString().ToLower() != GetSession.Get("CheckCode").ToLower())
+             if (GetSession.Get("CheckCode") == null || Request.Params["imgCode"].ToLower() != GetSession.Get("CheckCode").ToLower())
              {
                  Response.Write("codeerr");//验证码错误
                  

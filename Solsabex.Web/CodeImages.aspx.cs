@@ -19,7 +19,7 @@ namespace Solsabex.Web
 
         private void CreateImage(string checkCode)
         {
-            System.Drawing.Bitmap image = new System.Drawing.Bitmap(Convert.ToInt32(Math.Ceiling((decimal)(checkCode.Length * 14))), 22);
+            System.Drawing.Bitmap image = new System.Drawing.Bitmap(checkCode.Length * 14, 22);
             System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(image);
             try
             {
@@ -41,11 +41,8 @@ namespace Solsabex.Web
                 }
 
                 System.Drawing.Font font = new System.Drawing.Font("Comic Sans MS", 12, System.Drawing.FontStyle.Bold); ;
-                System.Drawing.Drawing2D.LinearGradientBrush brush = new System.Drawing.Drawing2D.LinearGradientBrush(new System.Drawing.Rectangle(0, 0, image.Width, image.Height),
-                System.Drawing.Color.Blue, System.Drawing.Color.DarkRed, 1.2f, true);
                 using (System.Drawing.SolidBrush textBrush = new System.Drawing.SolidBrush(System.Drawing.Color.DarkSlateGray)) g.DrawString(checkCode, font, textBrush, 2, 2);
                 font.Dispose();
-                brush.Dispose();
                
 
                 //画图片的前景干扰点

@@ -61,7 +61,7 @@ namespace Solsabex.Web
             {
                 ReadPage = new Solsabex_TemplateJet().doTemplate(ReTemp, ConfigPath, ConfigFileExt, Page, null, null, "搜索", strwhere.ToString());
                 ReTemp = new Solsabex_TemplateJet().Replace(ReadPage.ToString(), "\\<%so.key\\%>", HttpUtility.HtmlEncode(Key));
-                Response.Write(ReTemp.ToString());
+                Response.Write(ReTemp);
             }
             else
             {

@@ -44,7 +44,7 @@ namespace Solsabex.Web.Super
                 string id = Request.Params["id"];
                 if (id != null && id != "")     //修改显示
                 {
-                    if (!bll.Exists(int.Parse(id)) == true)
+                    if (!bll.Exists(int.Parse(id)))
                     {
                         ClientJs.ShowAndRedirect(this, "该记录不存在!", "Content.aspx");
                     }
@@ -79,18 +79,18 @@ namespace Solsabex.Web.Super
             DdlMenu_bind(model.ClassId);
 
 
-            MainTitle.Text = model.Title.ToString();
-            SubTitle.Text = model.SubTitle.ToString();
-            Keyword.Text = model.Keyword.ToString();
-            Introduction.Value =FormatInput.HtmlDecode(model.Introduction.ToString());
-            Description.Text = model.Description.ToString();
-            FckContent.Value = FormatInput.HtmlDecode(model.Content.ToString());
-            Author.Text = model.Author.ToString();
+            MainTitle.Text = model.Title;
+            SubTitle.Text = model.SubTitle;
+            Keyword.Text = model.Keyword;
+            Introduction.Value =FormatInput.HtmlDecode(model.Introduction);
+            Description.Text = model.Description;
+            FckContent.Value = FormatInput.HtmlDecode(model.Content);
+            Author.Text = model.Author;
             Hits.Text = model.Hits.ToString();
-            IsRecommend.Checked = (model.IsRecommend == Convert.ToByte("1")) ? true : false;
-            IsShow.Checked = (model.IsShow == Convert.ToByte("1")) ? true : false;
-            BigPic.Text = model.BigPic.ToString();
-            RedirectUrl.Text = model.RedirectUrl.ToString();
+            IsRecommend.Checked = model.IsRecommend == 1;
+            IsShow.Checked = model.IsShow == 1;
+            BigPic.Text = model.BigPic;
+            RedirectUrl.Text = model.RedirectUrl;
             PostTime.Text = model.PostTime.ToString("yyyy-MM-dd");
         }
 
@@ -112,7 +112,7 @@ namespace Solsabex.Web.Super
                 else
                 {
                     classname_list = "├ " + classname_list;
-                    classname_list = FormatInput.StringOfChar((int)classsd - 1, "　") + classname_list;
+                    classname_list = FormatInput.StringOfChar(classsd - 1, "　") + classname_list;
                     DdlMenu.Items.Add(new ListItem(classname_list, classid_list));
                 }
 
@@ -128,7 +128,7 @@ namespace Solsabex.Web.Super
             //内容写入数据库
             if (FileUpload1.HasFile)
             {
-                if (UploadBigPic() == true)
+                if (UploadBigPic())
                 {
                 }
                 else
@@ -138,20 +138,20 @@ namespace Solsabex.Web.Super
             }
 
 
-            model.ClassId = (DdlMenu.SelectedValue.ToString() != "") ? int.Parse(DdlMenu.SelectedValue) : 0;
-            model.Title = MainTitle.Text.ToString();
-            model.SubTitle = SubTitle.Text.ToString();
-            model.Keyword = Keyword.Text.ToString();
-            model.Description = Description.Text.ToString();
+            model.ClassId = (DdlMenu.SelectedValue != "") ? int.Parse(DdlMenu.SelectedValue) : 0;
+            model.Title = MainTitle.Text;
+            model.SubTitle = SubTitle.Text;
+            model.Keyword = Keyword.Text;
+            model.Description = Description.Text;
             model.Introduction = FormatInput.HtmlEncode(Introduction.Value.Trim());
             model.Content = FormatInput.HtmlEncode(FckContent.Value);
-            model.Author = Author.Text.ToString();
-            model.Hits = (PageValidate.IsInteger(Hits.Text.ToString()) == true) ? int.Parse(Hits.Text.Trim()) : 0;
-            model.BigPic = BigPic.Text.ToString();           
-            model.RedirectUrl = RedirectUrl.Text.ToString();
-            model.IsRecommend = (!IsRecommend.Checked) ? Convert.ToByte("0") : Convert.ToByte("1");
-            model.IsShow = (!IsShow.Checked) ? Convert.ToByte("0") : Convert.ToByte("1");
-            model.PostTime = Convert.ToDateTime(PostTime.Text.ToString());
+            model.Author = Author.Text;
+            model.Hits = PageValidate.IsInteger(Hits.Text) ? int.Parse(Hits.Text.Trim()) : 0;
+            model.BigPic = BigPic.Text;           
+            model.RedirectUrl = RedirectUrl.Text;
+            model.IsRecommend = (byte)(IsRecommend.Checked ? 1 : 0);
+            model.IsShow = (byte)(IsShow.Checked ? 1 : 0);
+            model.PostTime = Convert.ToDateTime(PostTime.Text);
             try
             {
                 bll.Add(model);
@@ -169,7 +169,7 @@ namespace Solsabex.Web.Super
             //内容写入数据库
             if (FileUpload1.HasFile)
             {
-                if (UploadBigPic() == true)
+                if (UploadBigPic())
                 {
                 }
                 else
@@ -179,20 +179,20 @@ namespace Solsabex.Web.Super
             }
 
             model.ID = Convert.ToInt32(Request.QueryString["Id"]);
-            model.ClassId = (DdlMenu.SelectedValue.ToString() != "") ? int.Parse(DdlMenu.SelectedValue) : 0;
-            model.Title = MainTitle.Text.ToString();
-            model.SubTitle = SubTitle.Text.ToString();
-            model.Keyword = Keyword.Text.ToString();
-            model.Description = Description.Text.ToString();
+            model.ClassId = (DdlMenu.SelectedValue != "") ? int.Parse(DdlMenu.SelectedValue) : 0;
+            model.Title = MainTitle.Text;
+            model.SubTitle = SubTitle.Text;
+            model.Keyword = Keyword.Text;
+            model.Description = Description.Text;
             model.Introduction = FormatInput.HtmlEncode(Introduction.Value.Trim());
             model.Content = FormatInput.HtmlEncode(FckContent.Value);
-            model.Author = Author.Text.ToString();
-            model.Hits = (PageValidate.IsInteger(Hits.Text.ToString()) == true) ? int.Parse(Hits.Text.Trim()) : 0;
-            model.BigPic = BigPic.Text.ToString();           
-            model.RedirectUrl = RedirectUrl.Text.ToString();
-            model.IsRecommend = (!IsRecommend.Checked) ? Convert.ToByte("0") : Convert.ToByte("1");
-            model.IsShow = (!IsShow.Checked) ? Convert.ToByte("0") : Convert.ToByte("1");
-            model.PostTime = Convert.ToDateTime(PostTime.Text.ToString());
+            model.Author = Author.Text;
+            model.Hits = PageValidate.IsInteger(Hits.Text) ? int.Parse(Hits.Text.Trim()) : 0;
+            model.BigPic = BigPic.Text;           
+            model.RedirectUrl = RedirectUrl.Text;
+            model.IsRecommend = (byte)(IsRecommend.Checked ? 1 : 0);
+            model.IsShow = (byte)(IsShow.Checked ? 1 : 0);
+            model.PostTime = Convert.ToDateTime(PostTime.Text);
             try
             {
                 bll.Update(model);                
@@ -226,7 +226,7 @@ namespace Solsabex.Web.Super
                 {
                     string path = FileUpload1.PostedFile.FileName;  //完整路径获得
                     System.IO.FileInfo file = new System.IO.FileInfo(path);
-                    string fileName = file.Name.Replace(file.Name, FormatInput.GetRamCode()) + System.IO.Path.GetExtension(file.Name);
+                    string fileName = FormatInput.GetRamCode() + System.IO.Path.GetExtension(file.Name);
                     string pic = fileName; //文件名
 
                     string pic2 = "s_" + fileName;  //缩略图文件名
@@ -239,7 +239,7 @@ namespace Solsabex.Web.Super
                         try
                         {
                             FileUpload1.SaveAs(filepath);           //上传文件
-                            BigPic.Text = pic.ToString();           //完整路径中的文件名及扩展名
+                            BigPic.Text = pic;           //完整路径中的文件名及扩展名
 
                             //制作缩略图
                             UploadImages.MakeThumbnail(filepath, filepath2, 160, 118, "Cut");

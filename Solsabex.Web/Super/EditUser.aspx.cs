@@ -46,7 +46,7 @@ namespace Solsabex.Web.Super
             int id = 0;
             string returnurl = backurl();
             if (stid != null) { id = int.Parse(stid); }
-            else { ClientJs.ShowAndRedirect(this,"参数出错!",returnurl.ToString()); }
+            else { ClientJs.ShowAndRedirect(this,"参数出错!",returnurl); }
             try
             {
                 Solsabex.BLL.Solsabex_Admin editbll = new Solsabex.BLL.Solsabex_Admin();
@@ -59,14 +59,14 @@ namespace Solsabex.Web.Super
                 else
                 {
                     editmodel.ID = id;
-                    editmodel.AdminPass = FormatInput.MD5(AdminPass.Text.Trim().ToString(), false);
+                    editmodel.AdminPass = FormatInput.MD5(AdminPass.Text.Trim(), false);
                     editbll.Update(editmodel);
-                    ClientJs.ShowAndRedirect(this,"修改成功!",returnurl.ToString());
+                    ClientJs.ShowAndRedirect(this,"修改成功!",returnurl);
                     
                 }
             }
             catch
-            {ClientJs.ShowAndRedirect(this,"数据处理出错!",returnurl.ToString());}
+            {ClientJs.ShowAndRedirect(this,"数据处理出错!",returnurl);}
         }
 
         protected bool CheckEdit()

@@ -166,7 +166,7 @@ namespace Solsabex.Web.Super
                 DataRowView drv = (DataRowView)e.Item.DataItem;
                 int ClassSd = Convert.ToInt32(drv["ClassSd"]);
                 //判断是否显示
-                if (Convert.ToByte(drv["ClassShow"]) == Convert.ToByte("1"))
+                if (Convert.ToByte(drv["ClassShow"]) == 1)
                 {
                     btnshow.Text = "隐藏";
                 }
@@ -220,7 +220,6 @@ namespace Solsabex.Web.Super
             HiddenField txtClassId = (HiddenField)e.Item.FindControl("txtClassId");
             HiddenField txtIsShow = (HiddenField)e.Item.FindControl("txtIsShow");
             Label ClassName = (Label)e.Item.FindControl("ClassName");
-            bool IsBool = true;
             Solsabex_Class bll = new Solsabex_Class();
             switch (e.CommandName.ToLower())
             {
@@ -236,7 +235,7 @@ namespace Solsabex.Web.Super
                     }
                 case "btnshow":
                     {
-                        bll.IsShow(txtClassId.Value.ToString(), Convert.ToByte(txtIsShow.Value.ToString()));
+                        bll.IsShow(txtClassId.Value, Convert.ToByte(txtIsShow.Value));
                         BindData();
                         return;
                     }
@@ -244,11 +243,10 @@ namespace Solsabex.Web.Super
                     {
                         try
                         {
-                            DataSet ds1 = bll.GetPreFirst(0, " classpre='" + txtClassId.Value.ToString().Replace("'", "''") + "'");
+                            DataSet ds1 = bll.GetPreFirst(0, " classpre='" + txtClassId.Value.Replace("'", "''") + "'");
                             if (ds1.Tables[0].Rows.Count > 0)
                             {
                                 ClientJs.Show(this, "删除操作失败，该类下面有子类，请先册除子类!");
-                                IsBool = false;
                                 return;
                             }
                             //记录是否存在
@@ -256,11 +254,9 @@ namespace Solsabex.Web.Super
                             if (ds2.Tables[0].Rows.Count > 0)
                             {
                                 ClientJs.Show(this, "删除操作失败，该类下面有内容，请先册除内容!");
-                                IsBool = false;
                                 return;
                             }
-                            if (IsBool)
-                                bll.Delete(txtClassId.Value.ToString());
+                            bll.Delete(txtClassId.Value);
                         }
                         catch
                         {
@@ -288,7 +284,7 @@ namespace Solsabex.Web.Super
                     //修改顺序
                     bll.UpdateClassOrder(txtClassId.Value.Trim(), Convert.ToInt32(txtOrder.Text));
                     //修改模版
-                    bll.UpdateClassTemp(txtClassId.Value.Trim(), txtType.Text.ToString());
+                    bll.UpdateClassTemp(txtClassId.Value.Trim(), txtType.Text);
                     bll.UpdateContentTemp(txtClassId.Value.Trim(), contenttemp.Text.Trim());
 
                 }

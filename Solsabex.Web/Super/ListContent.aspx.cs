@@ -188,12 +188,12 @@ namespace Solsabex.Web.Super
             }
             else if (keywords != "" && keywords != null && classid > 0)
             {
-                sb.Append(" where classid = " + classid.ToString() + " ");
+                sb.Append(" where classid = " + classid + " ");
                 sb.Append(" and  title like '%" + keywords.Replace("'", "''") + "%'");
             }
             else if (classid > 0)
             {
-                sb.Append(" where classid = " + classid.ToString());
+                sb.Append(" where classid = " + classid);
             }
             else
             {
@@ -226,9 +226,9 @@ namespace Solsabex.Web.Super
         protected void SelectedList(object sender, EventArgs e)
         {
             if (Key.Text.Trim() == "") { keywords = ""; }
-            if (DdlMenu.SelectedValue.ToString() != "")
+            if (DdlMenu.SelectedValue != "")
             {
-                classid = Convert.ToInt32(DdlMenu.SelectedValue.ToString());
+                classid = Convert.ToInt32(DdlMenu.SelectedValue);
             }
             else
             {
@@ -240,8 +240,8 @@ namespace Solsabex.Web.Super
 
         protected void Search(object sender, EventArgs e)
         {
-            keywords = FormatInput.NoSql(Key.Text.Trim().ToString());
-            if (DdlMenu.SelectedValue.ToString() != "") classid = Convert.ToInt32(DdlMenu.SelectedValue.ToString());
+            keywords = FormatInput.NoSql(Key.Text.Trim());
+            if (DdlMenu.SelectedValue != "") classid = Convert.ToInt32(DdlMenu.SelectedValue);
             currentpages = "1";
             ReUrl();
         }
@@ -259,7 +259,7 @@ namespace Solsabex.Web.Super
         protected void Repeater_Content_ItemCommand(object source, RepeaterCommandEventArgs e)
         {
             string Id = e.CommandArgument.ToString();
-            if (DdlMenu.SelectedValue.ToString() != "") classid = Convert.ToInt32(DdlMenu.SelectedValue.ToString());
+            if (DdlMenu.SelectedValue != "") classid = Convert.ToInt32(DdlMenu.SelectedValue);
             switch (e.CommandName)
             {
                 case "lbtDelete":
@@ -288,7 +288,7 @@ namespace Solsabex.Web.Super
             StringBuilder sb = new StringBuilder();
             sb.Append("ListContent.aspx?");
             if (keywords != "" && keywords != null) sb.Append("Key=" + Server.UrlEncode(keywords) + "&");
-            if (classid > 0) sb.Append("ClassId=" + classid.ToString() + "&");
+            if (classid > 0) sb.Append("ClassId=" + classid + "&");
             sb.Append("Page=" + currentpages);
             Response.Redirect(sb.ToString());
         }

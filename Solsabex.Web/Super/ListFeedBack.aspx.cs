@@ -83,8 +83,7 @@ namespace Solsabex.Web.Super
         #region 统计总页数CountPageNum()方法
         protected void CountPageNum()
         {
-            string mykey = keywords;
-            where = (mykey != "" && mykey != null) ? mykey : "";
+            where = (keywords != "" && keywords != null) ? keywords : "";
             int recordcount = bll.GetCount(where);
             int pagecount = recordcount / pagesize;
             pages = (recordcount % pagesize == 0) ? pagecount : pagecount + 1;
@@ -94,7 +93,7 @@ namespace Solsabex.Web.Super
         #region  查询  Search(sender As Object, e As System.EventArgs)
         protected void Search(object sender, EventArgs e)
         {
-            keywords = Key.Text.Trim().ToString();//获取查询字符
+            keywords = Key.Text.Trim();//获取查询字符
             currentpages = "1";
             ReUrl();
         }
@@ -132,19 +131,17 @@ namespace Solsabex.Web.Super
 
         protected string viewmes(int id)
         {
-            Solsabex.BLL.Solsabex_Feedback bll = new Solsabex.BLL.Solsabex_Feedback();
-            Solsabex.Model.Solsabex_Feedback model = new Solsabex.Model.Solsabex_Feedback();
-            model = bll.GetModel(id);
+            Solsabex.Model.Solsabex_Feedback model = bll.GetModel(id);
             StringBuilder str = new StringBuilder();
-            str.Append("申请类型：" + model.Subject.ToString() + "<br>");
+            str.Append("申请类型：" + model.Subject + "<br>");
             str.Append("客户：" + FormatInput.ClearHtml(model.Customer) + "  ");
             str.Append("公司：" + FormatInput.ClearHtml(model.Company) + "  ");
             str.Append("地址：" + FormatInput.ClearHtml(model.Address) + "<br>");
             str.Append("申请说明：" + FormatInput.ClearHtml(model.Content) + "<br>");
-            str.Append("传真：" + model.Fax.ToString() + "  ");
-            str.Append("手机：" + model.Mobile.ToString() + "  ");
-            str.Append("电话：" + model.Phone.ToString() + "  ");
-            str.Append("邮编：" + model.Zip.ToString() + "  ");
+            str.Append("传真：" + model.Fax + "  ");
+            str.Append("手机：" + model.Mobile + "  ");
+            str.Append("电话：" + model.Phone + "  ");
+            str.Append("邮编：" + model.Zip + "  ");
 
             return str.ToString();
         }

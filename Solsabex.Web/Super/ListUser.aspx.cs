@@ -116,7 +116,7 @@ namespace Solsabex.Web.Super
         }
         protected void Search(object sender, EventArgs e)
         {
-            keywords = FormatInput.NoSql(Key.Text.Trim().ToString());
+            keywords = FormatInput.NoSql(Key.Text.Trim());
             currentpages = "1";
             ReUrl("ListUser.aspx?");
         }

@@ -27,14 +27,14 @@ namespace Solsabex.Web.Super
         {
             try
             {
-                if (GetSession.Get("CheckCode") == null || GetSession.Get("CheckCode").ToLower()!=code.Value.ToString().ToLower())
+                if (GetSession.Get("CheckCode") == null || GetSession.Get("CheckCode").ToLower()!=code.Value.ToLower())
                 {
                     ClientJs.Show(this, "验证码不正确！");
                     return;
                 }
                 GetSession.Del("CheckCode");//验证码只用一次
-                string loginname = FormatInput.NoSql(adminname.Value.ToString());
-                string password = FormatInput.MD5(adminpassword.Value.ToString(), false);
+                string loginname = FormatInput.NoSql(adminname.Value);
+                string password = FormatInput.MD5(adminpassword.Value, false);
                 Solsabex.BLL.Solsabex_Admin bll = new Solsabex.BLL.Solsabex_Admin();
                 DataSet ds = bll.Exists(loginname, "");
                 if (ds.Tables[0].Rows.Count > 0)

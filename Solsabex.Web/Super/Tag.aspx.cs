@@ -36,11 +36,10 @@ namespace Solsabex.Web.Super
                         bnedit.Visible = true;
                         bnadd.Visible = false;
                         Solsabex.BLL.Solsabex_Tag bll = new Solsabex.BLL.Solsabex_Tag();
-                        Solsabex.Model.Solsabex_Tag model = new Solsabex.Model.Solsabex_Tag();
-                        model = bll.GetModel(int.Parse(id));
-                        TagName.Text = model.Tag.ToString();
-                        TagAsName.Text = model.Title.ToString();
-                        TagContent.Value = model.Content.ToString();
+                        Solsabex.Model.Solsabex_Tag model = bll.GetModel(int.Parse(id));
+                        TagName.Text = model.Tag;
+                        TagAsName.Text = model.Title;
+                        TagContent.Value = model.Content;
 
                     }
                     catch (Exception err)

@@ -75,7 +75,7 @@ namespace Solsabex.Web
             string allChar = "#,1,2,3,4,5,6,7,8,9,A,B,C,D,E,F,G,H,I,J,K,L,M,N,%,P,Q,R,S,T,U,V,W,X,Y,Z";
             string[] allCharArray = allChar.Split(',');
             string randomCode = "";
-            int temp = -1;
+            int lastindex = -1;
 
 
             System.Security.Cryptography.RandomNumberGenerator rand = System.Security.Cryptography.RandomNumberGenerator.Create();
@@ -84,13 +84,13 @@ namespace Solsabex.Web
             for (int i = 0; i < codeCount; i++)
             {
                 rand.GetBytes(buffer);
-                int t = (int)(BitConverter.ToUInt32(buffer, 0) % 36);
-                if (temp != -1 && temp == t)
+                int index = (int)(BitConverter.ToUInt32(buffer, 0) % allCharArray.Length);
+                if (lastindex != -1 && lastindex == index)
                 {
                     return CreateRandomCode(codeCount);
                 }
-                temp = t;
-                randomCode += allCharArray[t];
+                lastindex = index;
+                randomCode += allCharArray[index];
             }
 
             return randomCode;

@@ -108,8 +108,8 @@ namespace Solsabex.Web.Super
         }
         protected void CountPageNum()
         {
-            string Keywords = keywords != null ? keywords.Replace("'", "''") : null;
-            where = (Keywords != "" && Keywords != null) ? " where adminname like '%" + Keywords + "%'" : "";
+            string sqlkeywords = keywords != null ? keywords.Replace("'", "''") : null;
+            where = (sqlkeywords != "" && sqlkeywords != null) ? " where adminname like '%" + sqlkeywords + "%'" : "";
             int recordcount = bll.GetCount(where);
             int pagecount = recordcount / pagesize;
             pages = (recordcount % pagesize == 0) ? (pagecount) : (pagecount + 1);
